@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Mivatix.Mathematics;
 
 namespace Mivatix.Crs
 {
@@ -375,6 +376,7 @@ namespace Mivatix.Crs
         {
             double s;
             var ang = angleInRadians % (2 * Math.PI);
+            if (ang <= 0) ang += 2 * Math.PI;
             if (ang > 0 && ang <= Math.PI / 2)
             {
                 s = Math.Sin(angleInRadians);
