@@ -15,7 +15,8 @@ namespace Raven.Gardevel
         Cart4,
         Cart0,
         Cart4S,
-        Cart2WithEquipment
+        Cart2WithEquipment,
+        None
     }
 
     public struct Tractor
@@ -100,8 +101,9 @@ namespace Raven.Gardevel
             return default(Implement);
         }
 
-        public string GetTractorOrCartName(string implementUuid, ref TractorCartType type)
+        public string GetTractorOrCartName(string implementUuid, out TractorCartType type)
         {
+            type = TractorCartType.None;
             var i = this.GetImplement(implementUuid);
             if (i.Id != null && !i.Id.Equals(Guid.Empty))
             {

@@ -21,7 +21,8 @@ namespace Raven.Gardevel
         Flag,
         Line,
         ManualSectionTransition,
-        PointOfInterest
+        PointOfInterest,
+        FlagList
     }
 
     public struct Event

@@ -190,7 +190,7 @@ namespace Raven.Gardevel
 					{
 						switch (record)
 						{
-							case RecordType.RAD_HEADER:
+							case RecordType.RAD_JOB_HEADER:
 								AppliedData.Header.Parse(bytes);
 								break;
 							case RecordType.RAD_GROWER:
@@ -202,10 +202,10 @@ namespace Raven.Gardevel
 							case RecordType.RAD_FIELD:
 								AppliedData.Field.Parse(bytes);
 								break;
-							case RecordType.RAD_JOBDATAHEADER:
+							case RecordType.RAD_JOB_DATA_HEADER:
 								AppliedData.JobDataHeader.Parse(bytes);
 								break;
-							case RecordType.RAD_REFERENCEPOINT:
+							case RecordType.RAD_VEHICLE_REFERENCE:
 								AppliedData.Reference.Parse(bytes);
 								break;
 							default:
@@ -224,7 +224,7 @@ namespace Raven.Gardevel
 							case RecordType.RAD_SESSION_SUMMARY:
 								AppliedData.ParseSessionSummary(bytes);
 								break;
-							case RecordType.RAD_FILE_REFERENCE:
+							case RecordType.RAD_EXTERNAL_FILE:
 								AppliedData.ParseSessionExternalFile(bytes);
 								break;
 							default:
@@ -254,11 +254,11 @@ namespace Raven.Gardevel
 								AppliedData.ActiveSession.ParseProductNotes(bytes);
 								ProductNotesChanged?.Invoke(this, EventArgs.Empty);
 								break;
-							case RecordType.RAD_PRODUCT_GENERIC:
+							case RecordType.RAD_GENERIC_PRODUCT:
 								AppliedData.ActiveSession.ParseGenericProduct(bytes);
 								GenericProductChanged?.Invoke(this, EventArgs.Empty);
 								break;
-							case RecordType.RAD_PRODUCT_PLANTER_VARIETY:
+							case RecordType.RAD_PLANTER_VARIETY:
 								AppliedData.ActiveSession.ParsePlanterVariety(bytes);
 								PlanterVarietyChanged?.Invoke(this, EventArgs.Empty);
 								break;
@@ -268,7 +268,7 @@ namespace Raven.Gardevel
 							case RecordType.RAD_PRODUCT_STATIC_DATA:
 								AppliedData.ActiveSession.ParseProductStaticData(bytes);
 								break;
-							case RecordType.RAD_CONTROL_ACCUBOOM:
+							case RecordType.RAD_PRODUCT_ACCUBOOM_SETTINGS:
 								AppliedData.ActiveSession.ParseAccuboomSettings(bytes);
 								break;
 							default:
@@ -308,16 +308,16 @@ namespace Raven.Gardevel
 								ushort equipmentId = AppliedData.ActiveSession.ParseEquipmentPointData(bytes);
 								EquipmentPointDataParsed?.Invoke(equipmentId);
 								break;
-							case RecordType.RAD_WEATHER_DATA:
+							case RecordType.RAD_WEATHERSNAPSHOT:
 								AppliedData.ParseWeatherData(bytes);
 								break;
-							case RecordType.RAD_LASTSWATHDATA:
+							case RecordType.RAD_DATA_SWATH_DATA:
 								AppliedData.LastSwathData.Parse(bytes);
 								break;
 							case RecordType.RAD_VEHICLE_POINT_DATA:
 								AppliedData.LastVehiclePointData.Parse(bytes);
 								break;
-							case RecordType.RAD_LP_POINT_DATA_ECEF:
+							case RecordType.RAD_LASTPASS_POINT_DATA_ECEF:
 								RadLastPassPointDataECEF lastPass = new RadLastPassPointDataECEF();
 								lastPass.Parse(bytes);
 								break;
@@ -425,33 +425,33 @@ namespace Raven.Gardevel
 
 		private bool IsJobHeaderRecord(RecordType type)
 		{
-			return type == RecordType.RAD_HEADER ||
+			return type == RecordType.RAD_JOB_HEADER ||
 				type == RecordType.RAD_GROWER ||
 				type == RecordType.RAD_FARM ||
 				type == RecordType.RAD_FIELD ||
-				type == RecordType.RAD_JOBDATAHEADER ||
-				type == RecordType.RAD_REFERENCEPOINT;
+				type == RecordType.RAD_JOB_DATA_HEADER ||
+				type == RecordType.RAD_VEHICLE_REFERENCE;
 		}
 
 		private bool IsSessionRecord(RecordType type)
 		{
 			return type == RecordType.RAD_SESSION_HEADER ||
 				type == RecordType.RAD_SESSION_SUMMARY ||
-				type == RecordType.RAD_FILE_REFERENCE;
+				type == RecordType.RAD_EXTERNAL_FILE;
 		}
 
 		private bool IsCoverageRecord(RecordType type)
 		{
 			return type == RecordType.RAD_COVERAGE_HEADER ||
 				type == RecordType.RAD_COVERAGE_SUMMARY ||
-				type == RecordType.RAD_PRODUCT_GENERIC ||
-				type == RecordType.RAD_PRODUCT_PLANTER_VARIETY ||
+				type == RecordType.RAD_GENERIC_PRODUCT ||
+				type == RecordType.RAD_PLANTER_VARIETY ||
 				type == RecordType.RAD_PRODUCT_DATA ||
 				type == RecordType.RAD_PRODUCT_MIX ||
 				type == RecordType.RAD_PRODUCT_NOTES ||
 				type == RecordType.RAD_PRODUCT_DYNAMIC_DATA ||
 				type == RecordType.RAD_PRODUCT_STATIC_DATA ||
-				type == RecordType.RAD_CONTROL_ACCUBOOM;
+				type == RecordType.RAD_PRODUCT_ACCUBOOM_SETTINGS;
 		}
 
 		private bool IsEquipmentRecord(RecordType type)
@@ -465,12 +465,12 @@ namespace Raven.Gardevel
 		private bool IsJobDataRecord(RecordType type)
 		{
 			return type == RecordType.RAD_EQUIPMENT_POINT_DATA ||
-				type == RecordType.RAD_WEATHER_DATA ||
+				type == RecordType.RAD_WEATHERSNAPSHOT ||
 				type == RecordType.RAD_VEHICLE_POINT_DATA ||
-				type == RecordType.RAD_LP_POINT_DATA_ECEF ||
+				type == RecordType.RAD_LASTPASS_POINT_DATA_ECEF ||
 				type == RecordType.RAD_DATA_SECTION_DATA ||
 				type == RecordType.RAD_DATA_SECTION_MAPPING ||
-				type == RecordType.RAD_LASTSWATHDATA;
+				type == RecordType.RAD_DATA_SWATH_DATA;
 		}
 
 		private bool IsOtherRecord(RecordType type)

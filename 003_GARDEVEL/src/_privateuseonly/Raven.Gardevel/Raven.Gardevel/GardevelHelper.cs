@@ -4,17 +4,15 @@ using Mivatix.Crs;
 using System;
 using System.Collections.Generic;
 using System.Numerics;
-using GeoJSON.Net.Crs;
 using GeoJSON.Net.Geometry;
-using Location = Mivatix.Navsol.Location;
 
 namespace Raven.Gardevel
 {
-	public sealed class GardevelHelper
+	public static class GardevelHelper
 	{
 		private static CoordinateConverter ecefConverter;
 
-		public static Geodetic[] GetCoordinates(ScoutObject scout)
+		public static Geodetic[] GetCoordinates(this ScoutObject scout)
 		{
 			if (scout.Type == ScoutObjectType.Flag) return new Geodetic[0];
 			if (scout.Type == ScoutObjectType.Line) return new Geodetic[0];
@@ -22,12 +20,12 @@ namespace Raven.Gardevel
 			return GetCoordinates(scout.Features);
 		}
 
-		public static Geodetic[] GetCoordinates(FieldExtent extents)
+		public static Geodetic[] GetCoordinates(this FieldExtent extents)
 		{
 			return GetCoordinates(extents.Collection);
 		}
 
-		public static Geodetic[] GetCoordinates(RadGeodetic[] coords)
+		public static Geodetic[] GetCoordinates(this RadGeodetic[] coords)
 		{
 			Geodetic[] result = new Geodetic[coords.Length];
 			for (int i = 0; i < coords.Length; i++)
@@ -55,18 +53,18 @@ namespace Raven.Gardevel
 			return coordinates.ToArray();
 		}
 
-		public static Geodetic ConvertECEFtoLLA(Location ecef)
+		public static Geodetic ConvertECEFtoLLA(this Location ecef)
 		{
-            CoordinateType coordType = CoordinateType.Geodetic;
+            CoordinateType coordType = CoordinateType.ECEF;
 			if (ecefConverter == null)
 				ecefConverter = new CoordinateConverter(coordType);
 
 			return ecefConverter.Convert(new Cartesian(ecef.X, ecef.Y, ecef.Z));
 		}
 
-		public static Geodetic ConvertECEFtoLLA(RadECEFPoint ecef)
+		public static Geodetic ConvertECEFtoLLA(this RadECEFPoint ecef)
 		{
-			CoordinateType coordType = CoordinateType.Geodetic;
+			CoordinateType coordType = CoordinateType.ECEF;
 			if (ecefConverter == null)
 				ecefConverter = new CoordinateConverter(coordType);
 
@@ -75,7 +73,7 @@ namespace Raven.Gardevel
 
 		public static RadECEFPointF ConvertLLAtoECEF(RadGeodetic lla)
 		{
-            CoordinateType coordType = CoordinateType.Geodetic;
+            CoordinateType coordType = CoordinateType.ECEF;
 			if (ecefConverter == null)
 				ecefConverter = new CoordinateConverter(coordType);
 
@@ -92,12 +90,12 @@ namespace Raven.Gardevel
 			return ecef;
 		}
 
-		public static DateTime ConvertRawTimestamp(DateTime referenceTime, uint timeStamp)
+		public static DateTime ConvertRawTimestamp(this uint timeStamp, DateTime referenceTime)
 		{
 			return referenceTime.AddSeconds(timeStamp);
         }
 		
-		public static float ConvertToHeading(RadECEFPoint pos, RadECEFPointF cogVector)
+		public static float ConvertToHeading(this RadECEFPoint pos, RadECEFPointF cogVector)
 		{
 			Vector3 east = new Vector3();
 			Vector3 north = new Vector3();
