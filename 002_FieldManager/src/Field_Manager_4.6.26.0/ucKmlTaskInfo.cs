@@ -6,13 +6,8 @@ using System.Xml;
 
 using Google.KML;
 
-using Mivatix.CoordinateSystems;
-using Mivatix.FM2.Datatypes;
-using Mivatix.FM2.Interfaces;
-using Mivatix.UTM;
 using Mivatix.FM.Classes;
 using Mivatix.FM.Forms;
-using Mivatix.HeightMap;
 
 using System.Drawing.Drawing2D;
 using Raven.Rad;

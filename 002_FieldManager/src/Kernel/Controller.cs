@@ -299,7 +299,7 @@ namespace Mivatix.FM
             }
 
             //CRS tangent plane
-            CoordinateConverter crs = new CoordinateConverter(CoordinateType.UTM86);
+            CoordinateConverter crs = new CoordinateConverter(CoordinateType.Tangent);
             crs.UpdateTangentPlane(selectedField.ReferencePoint);
 
             for (int lnum = 0; lnum < selectedField.ReferenceLinesLLA.Count; lnum++)
@@ -351,16 +351,16 @@ namespace Mivatix.FM
 
             // Find the folder for coverage data
             // first one up
-            string folder = string.Format(@"{0}\..\Coverage\", MyFolder);
+            string folder = Path.Combine(MyFolder, "..", "Coverage");
             if (!Directory.Exists(folder))
             {
                 // next try same folder
-                folder = string.Format(@"{0}\Coverage\", MyFolder);
+                folder = Path.Combine(MyFolder, "Coverage");
             }
             if (!Directory.Exists(folder))
             {
                 // if not same the same as the pass
-                folder = string.Format(@"{0}\", MyFolder);
+                folder = MyFolder;
             }
 
             if (!Directory.Exists(folder))
@@ -370,10 +370,10 @@ namespace Mivatix.FM
             else
             {
                 CoverageInfo tcoverageInfo = SelectedField.coverageInfo;
-                string fileNameXml = string.Format(@"{0}\{1}.xml", folder, tcoverageInfo.Name);
-                string fileNameShp = string.Format(@"{0}\{1}.shp", folder, tcoverageInfo.Name);
-                string fileNameShx = string.Format(@"{0}\{1}.shx", folder, tcoverageInfo.Name);
-                string fileNameDbf = string.Format(@"{0}\{1}.dbf", folder, tcoverageInfo.Name);
+                string fileNameXml = Path.Combine(folder, tcoverageInfo.Name + ".xml");
+                string fileNameShp = Path.Combine(folder, tcoverageInfo.Name + ".shp");
+                string fileNameShx = Path.Combine(folder, tcoverageInfo.Name + ".shx");
+                string fileNameDbf = Path.Combine(folder, tcoverageInfo.Name + ".dbf");
 
                 if (!File.Exists(fileNameXml) || !File.Exists(fileNameShp) || !File.Exists(fileNameShx) || !File.Exists(fileNameDbf))
                 {
@@ -395,8 +395,8 @@ namespace Mivatix.FM
         {
             CoverageInfo cov = SelectedField.coverageInfo;
 
-            string fileNameShp = string.Format(@"{0}\{1}.shp", folder, cov.Name);
-            string fileNameDbf = string.Format(@"{0}\{1}.dbf", folder, cov.Name);
+            string fileNameShp = Path.Combine(folder, cov.Name + ".shp");
+            string fileNameDbf = Path.Combine(folder, cov.Name + ".dbf");
 
             ShapeFile sf = new ShapeFile();
             try { sf.Load(fileNameShp); }
@@ -497,7 +497,7 @@ namespace Mivatix.FM
         {
             CoverageInfo cof = SelectedField.coverageInfo;
 
-            string fileName = string.Format(@"{0}\{1}.xml", folder, cof.Name);
+            string fileName = Path.Combine(folder, cof.Name + ".xml");
             if (!File.Exists(fileName))
                 return false;
 
@@ -519,7 +519,7 @@ namespace Mivatix.FM
 
         private static void ConvertCoverageToLocalFrame()
         {
-            CoordinateConverter crs = new CoordinateConverter(CoordinateType.UTM86);
+            CoordinateConverter crs = new CoordinateConverter(CoordinateType.Tangent);
             crs.UpdateTangentPlane(SelectedField.ReferencePoint);
             for (int j = 0; j < SelectedField.coverageInfo.PartCoverage.TravelledPath.Count; j++)
             {
@@ -567,11 +567,11 @@ namespace Mivatix.FM
         /// <param name="year">the year the task was created.</param>
         public static void DeleteTaskData(string year, string taskId)
         {
-            string folder = string.Format(@"{0}\TaskData\{1}", MyFolder, year);
-            string fileNameXml = string.Format(@"{0}\{1}.xml", folder, taskId);
-            string fileNameShp = string.Format(@"{0}\{1}.shp", folder, taskId);
-            string fileNameShx = string.Format(@"{0}\{1}.shx", folder, taskId);
-            string fileNameDbf = string.Format(@"{0}\{1}.dbf", folder, taskId);
+            string folder = Path.Combine(MyFolder, "TaskData", year);
+            string fileNameXml = Path.Combine(folder, taskId + ".xml");
+            string fileNameShp = Path.Combine(folder, taskId + ".shp");
+            string fileNameShx = Path.Combine(folder, taskId + ".shx");
+            string fileNameDbf = Path.Combine(folder, taskId + ".dbf");
 
             if (File.Exists(fileNameXml))
                 File.Delete(fileNameXml);
@@ -590,17 +590,17 @@ namespace Mivatix.FM
             if (SelectedTaskIndex == -1)
                 return;
 
-            string folder = string.Format(@"{0}\TaskData\{1}", MyFolder, SelectedTask.Created.Year);
+            string folder = Path.Combine(MyFolder, "TaskData", SelectedTask.Created.Year.ToString());
             if (!Directory.Exists(folder))
             {
                 MessageBox.Show(Controller.GetResourceString("msgLocationRegistrationDoesNotExist"), Controller.GetResourceString("msgError"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else
             {
-                string fileNameXml = string.Format(@"{0}\{1}.xml", folder, SelectedTask.ID);
-                string fileNameShp = string.Format(@"{0}\{1}.shp", folder, SelectedTask.ID);
-                string fileNameShx = string.Format(@"{0}\{1}.shx", folder, SelectedTask.ID);
-                string fileNameDbf = string.Format(@"{0}\{1}.dbf", folder, SelectedTask.ID);
+                string fileNameXml = Path.Combine(folder, SelectedTask.ID + ".xml");
+                string fileNameShp = Path.Combine(folder, SelectedTask.ID + ".shp");
+                string fileNameShx = Path.Combine(folder, SelectedTask.ID + ".shx");
+                string fileNameDbf = Path.Combine(folder, SelectedTask.ID + ".dbf");
 
                 if (!File.Exists(fileNameXml) || !File.Exists(fileNameShp) || !File.Exists(fileNameShx) || !File.Exists(fileNameDbf))
                 {
@@ -624,7 +624,7 @@ namespace Mivatix.FM
         {
             TaskInfo tsk = SelectedTask;
 
-            string fileName = string.Format(@"{0}\{1}.xml", folder, tsk.ID);
+            string fileName = Path.Combine(folder, tsk.ID + ".xml");
             if (!File.Exists(fileName))
                 return false;
 
@@ -704,8 +704,8 @@ namespace Mivatix.FM
 
         private static bool LoadBin(string folder)
         {
-            string fileNameShp = string.Format(@"{0}\{1}.shp", folder, SelectedTask.ID);
-            string fileNameDbf = string.Format(@"{0}\{1}.dbf", folder, SelectedTask.ID);
+            string fileNameShp = Path.Combine(folder, SelectedTask.ID + ".shp");
+            string fileNameDbf = Path.Combine(folder, SelectedTask.ID + ".dbf");
 
             ShapeFile sf = new ShapeFile();
             try
@@ -852,7 +852,7 @@ namespace Mivatix.FM
                 GetFieldReferencePoint();
             }
 
-            CoordinateConverter crs = new CoordinateConverter(CoordinateType.UTM86);
+            CoordinateConverter crs = new CoordinateConverter(CoordinateType.Tangent);
             crs.UpdateTangentPlane(SelectedField.ReferencePoint);
 
             for (int i = 0; i < SelectedTask.PartFields.Count; i++)
@@ -965,7 +965,7 @@ namespace Mivatix.FM
                 return result;
             }
 
-            CoordinateConverter crs = new CoordinateConverter(CoordinateType.UTM86);
+            CoordinateConverter crs = new CoordinateConverter(CoordinateType.Tangent);
 
             for (int x = 0; x < line.Length; x++)
             {
@@ -1092,7 +1092,7 @@ namespace Mivatix.FM
                                 cartesians = line;
                             }
 
-                            CoordinateConverter crs = new CoordinateConverter(CoordinateType.UTM86);
+                            CoordinateConverter crs = new CoordinateConverter(CoordinateType.Tangent);
                             crs.UpdateTangentPlane(SelectedField.ReferencePoint);
 
                             for (int i = 0; i < cartesians.Length; i++)
@@ -1105,7 +1105,7 @@ namespace Mivatix.FM
                     {
                         Cartesian[] cartesian = new Cartesian[info.TravelledPath.Count];
 
-                        CoordinateConverter crs = new CoordinateConverter(CoordinateType.UTM86);
+                        CoordinateConverter crs = new CoordinateConverter(CoordinateType.Tangent);
                         crs.UpdateTangentPlane(SelectedField.ReferencePoint);
 
                         for (int i = 0; i < info.TravelledPath.Count; i++)

@@ -152,7 +152,7 @@ namespace Mivatix.FM.UserControls
             mapDrawing.Address = "-";
             locator.GetGeoLocation(Centroid.Latitude, Centroid.Longitude);
 
-            crs = new CoordinateConverter(CoordinateType.TangentPlaneLocal);
+            crs = new CoordinateConverter(CoordinateType.Tangent);
             crs.SetTangentPlane(Centroid);
 
             BaselinesLLA = new List<Geodetic[]>();

@@ -95,7 +95,7 @@ namespace Mivatix.FM.UserControls
             }
 
             // --- Build filename for the new field ---
-            fileName = Path.GetDirectoryName(Controller.SelectedField.Path) + @"\" + txtName.Text + Path.GetExtension(Controller.SelectedField.Path);
+            fileName = Path.Combine(Path.GetDirectoryName(Controller.SelectedField.Path), txtName.Text + Path.GetExtension(Controller.SelectedField.Path));
 
             // --- Give a warning if the new file already exist and end the function ---
             if (File.Exists(fileName))

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Globalization;
-using Mivatix.CrsConvert.Classes;
 
 namespace Mivatix.FM.Forms {
 	/// <summary>
