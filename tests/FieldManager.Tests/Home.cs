@@ -94,6 +94,43 @@ namespace FieldManager.Tests
             return task;
         }
 
+        /// <summary>
+        /// A coverage registration in Coverage/: the positions as PointM shapes (height as M) and the
+        /// 14 fields of each sample in the table. Each sample: lat, lon, height, speed, steer mode,
+        /// work mode, temperature, humidity, GPS mode; one second apart from 2024-06-01 10:00:00.
+        /// </summary>
+        public static void WriteCoverage(string name, params double[][] samples)
+        {
+            string folder = System.IO.Path.Combine(Data, "Coverage");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(System.IO.Path.Combine(folder, name + ".xml"), "<?xml version=\"1.0\"?><cov name=\"" + name + "\"/>");
+            Mivatix.Shp.ShapeFile shp = new Mivatix.Shp.ShapeFile();
+            Mivatix.Shp.DbaseFile db = new Mivatix.Shp.DbaseFile();
+            db.Fields = new[]
+            {
+                new Mivatix.Shp.DbaseFile.FieldDescriptor("Quad", "N", 8, 0), new Mivatix.Shp.DbaseFile.FieldDescriptor("Time", "F", 8, 1),
+                new Mivatix.Shp.DbaseFile.FieldDescriptor("Heading", "F", 7, 2), new Mivatix.Shp.DbaseFile.FieldDescriptor("Speed", "F", 6, 2),
+                new Mivatix.Shp.DbaseFile.FieldDescriptor("NrSV", "N", 2, 0), new Mivatix.Shp.DbaseFile.FieldDescriptor("GpsMode", "N", 1, 0),
+                new Mivatix.Shp.DbaseFile.FieldDescriptor("DiffAge", "F", 5, 1), new Mivatix.Shp.DbaseFile.FieldDescriptor("Direction", "N", 1, 0),
+                new Mivatix.Shp.DbaseFile.FieldDescriptor("AtoB", "N", 1, 0), new Mivatix.Shp.DbaseFile.FieldDescriptor("AutoSteer", "N", 1, 0),
+                new Mivatix.Shp.DbaseFile.FieldDescriptor("AmOn", "N", 1, 0), new Mivatix.Shp.DbaseFile.FieldDescriptor("WorkWidth", "F", 6, 2),
+                new Mivatix.Shp.DbaseFile.FieldDescriptor("Temp", "F", 6, 1), new Mivatix.Shp.DbaseFile.FieldDescriptor("Humidity", "N", 3, 0)
+            };
+            DateTime start = new DateTime(2024, 6, 1, 10, 0, 0);
+            for (int i = 0; i < samples.Length; i++)
+            {
+                double[] s = samples[i];
+                shp.PointMs.Add(new Mivatix.Shp.PointM(s[1], s[0], s[2]));
+                string row = string.Format(CultureInfo.InvariantCulture, " {0:yyyyMMdd}{0:HHmmss.f}{1,7:F2}{2,6:F2}{3,2:D2}{4:D1}{5,5:F1}{6:D1}{7:D1}{8:D1}{9:D1}{10,6:F2}{11,6:F1}{12,3:D}",
+                    start.AddSeconds(i), 90.0, s[3], 12, (int)s[8], 1.5, 2, i % 2, (int)s[4], (int)s[5], 3.0, s[6], (int)s[7]);
+                Mivatix.Shp.DbaseFile.Record record;
+                record.RecordData = Encoding.ASCII.GetBytes(row);
+                db.Records.Add(record);
+            }
+            shp.SavePointMFile(folder, name);
+            db.Save(folder, name);
+        }
+
         public static frmMain Start()
         {
             frmMain main = new frmMain(false);

@@ -20,6 +20,9 @@ namespace Mivatix.FM.Forms {
         private ToolStripButton tsbZoomAll;
         private ToolStripButton tsbLabels;
         private ToolStripButton tsbSettings;
+        private ToolStripButton tsbExport;
+        private ToolStripButton tsbDelete;
+        private ToolStripButton tsbGoogleEarth;
         private SplitContainer splitMain;
         private SplitContainer splitLeft;
         private TreeView tvFields;
@@ -67,6 +70,15 @@ namespace Mivatix.FM.Forms {
             loadFields();
             if (selected != null)
                 this.tvFields.SelectedNode = findNode(this.tvFields.Nodes, selected);
+        }
+
+        /// <summary>
+        /// Exports the reference lines of the selected field as a polyline shapefile and its boundary
+        /// as a polygon shapefile, each with its table.
+        /// </summary>
+        public void ExportField(string folder) {
+            Controller.ExportPolylines(Controller.SelectedField, folder, Controller.SelectedField.Name + "_lines");
+            Controller.ExportPolygon(Controller.SelectedField, folder, Controller.SelectedField.Name + "_boundary");
         }
 
         /// <summary>
@@ -145,6 +157,9 @@ namespace Mivatix.FM.Forms {
             this.tsbZoomAll.ToolTipText = Controller.GetResourceString("btnZoomAll");
             this.tsbLabels.ToolTipText = Controller.GetResourceString("btnLabels");
             this.tsbSettings.ToolTipText = Controller.GetResourceString("frmSettings");
+            this.tsbExport.ToolTipText = Controller.GetResourceString("btnExport");
+            this.tsbDelete.ToolTipText = Controller.GetResourceString("btnDeleteTask");
+            this.tsbGoogleEarth.ToolTipText = Controller.GetResourceString("btnGoogleEarth");
         }
 
         /// <summary>
@@ -249,6 +264,47 @@ namespace Mivatix.FM.Forms {
             this.pbMap.Invalidate();
         }
 
+        private void tsbExport_Click(object sender, EventArgs e) {
+            TreeNode node = this.tvFields.SelectedNode;
+            if (node == null || !(node.Tag is int))
+                return;
+            if (node.Level == 1) {
+                if (Controller.SelectedTask.PartFields != null)
+                    Controller.ExportTaskToCsv(Controller.SelectedTask, false);
+                return;
+            }
+            using (FolderBrowserDialog folder = new FolderBrowserDialog()) {
+                if (folder.ShowDialog(this) == DialogResult.OK)
+                    ExportField(folder.SelectedPath);
+            }
+        }
+
+        private void tsbDelete_Click(object sender, EventArgs e) {
+            TreeNode node = this.tvFields.SelectedNode;
+            if (node == null || node.Level != 1)
+                return;
+            if (MessageBox.Show(Controller.GetResourceString("msgDeleteTask"), Controller.GetResourceString("msgAttention"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+
+            FieldInfo field = Controller.SelectedField;
+            TaskInfo task = Controller.SelectedTask;
+            Controller.DeleteTaskFromField(field.Path, task.ID);
+            Controller.DeleteTaskData(task.Created.Year.ToString(), task.ID);
+
+            TreeNode fieldNode = node.Parent;
+            this.tvFields.SelectedNode = fieldNode;
+            field.Tasks.RemoveAt((int)node.Tag);
+            node.Remove();
+            for (int j = 0; j < fieldNode.Nodes.Count; j++)
+                fieldNode.Nodes[j].Tag = j;
+        }
+
+        private void tsbGoogleEarth_Click(object sender, EventArgs e) {
+            TreeNode node = this.tvFields.SelectedNode;
+            if (node != null && node.Tag is int)
+                Controller.OpenGoogleEarth(Controller.SelectedField.Path);
+        }
+
         private void tsbSettings_Click(object sender, EventArgs e) {
             using (frmSettings settings = new frmSettings(this))
                 settings.ShowDialog(this);
@@ -321,6 +377,9 @@ namespace Mivatix.FM.Forms {
             this.tsbZoomAll = new System.Windows.Forms.ToolStripButton();
             this.tsbLabels = new System.Windows.Forms.ToolStripButton();
             this.tsbSettings = new System.Windows.Forms.ToolStripButton();
+            this.tsbExport = new System.Windows.Forms.ToolStripButton();
+            this.tsbDelete = new System.Windows.Forms.ToolStripButton();
+            this.tsbGoogleEarth = new System.Windows.Forms.ToolStripButton();
             this.splitMain = new System.Windows.Forms.SplitContainer();
             this.splitLeft = new System.Windows.Forms.SplitContainer();
             this.tvFields = new System.Windows.Forms.TreeView();
@@ -342,6 +401,9 @@ namespace Mivatix.FM.Forms {
             this.tsbZoomOut,
             this.tsbZoomAll,
             this.tsbLabels,
+            this.tsbExport,
+            this.tsbDelete,
+            this.tsbGoogleEarth,
             this.tsbSettings});
             this.tsMain.Location = new System.Drawing.Point(0, 0);
             this.tsMain.Name = "tsMain";
@@ -389,6 +451,30 @@ namespace Mivatix.FM.Forms {
             this.tsbSettings.Name = "tsbSettings";
             this.tsbSettings.Size = new System.Drawing.Size(28, 28);
             this.tsbSettings.Click += new System.EventHandler(this.tsbSettings_Click);
+            // 
+            // tsbExport
+            // 
+            this.tsbExport.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tsbExport.Image = global::Mivatix.FM.Properties.Resources.export;
+            this.tsbExport.Name = "tsbExport";
+            this.tsbExport.Size = new System.Drawing.Size(28, 28);
+            this.tsbExport.Click += new System.EventHandler(this.tsbExport_Click);
+            // 
+            // tsbDelete
+            // 
+            this.tsbDelete.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tsbDelete.Image = global::Mivatix.FM.Properties.Resources.RecycleBin;
+            this.tsbDelete.Name = "tsbDelete";
+            this.tsbDelete.Size = new System.Drawing.Size(28, 28);
+            this.tsbDelete.Click += new System.EventHandler(this.tsbDelete_Click);
+            // 
+            // tsbGoogleEarth
+            // 
+            this.tsbGoogleEarth.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tsbGoogleEarth.Image = global::Mivatix.FM.Properties.Resources.marker;
+            this.tsbGoogleEarth.Name = "tsbGoogleEarth";
+            this.tsbGoogleEarth.Size = new System.Drawing.Size(28, 28);
+            this.tsbGoogleEarth.Click += new System.EventHandler(this.tsbGoogleEarth_Click);
             // 
             // splitMain
             // 
