@@ -70,12 +70,11 @@ namespace FieldManager.Tests
                 "{\"type\":\"FeatureCollection\",\"features\":[{\"type\":\"Feature\",\"geometry\":{\"type\":\"Polygon\",\"coordinates\":[" + Ring(Zone) + "]}," +
                 "\"properties\":{\"area\":13.5,\"centroid\":[5.001,52.0005,10.0],\"simplification\":[" + Ring(Zone) + "]}}]}");
             File.WriteAllText(System.IO.Path.Combine(folder, "scout_flags.json"),
-                "{\"active\":true,\"blobId\":\"" + FlagsBlob + "\",\"id\":\"" + Guid.NewGuid() + "\",\"name\":\"Flags\",\"type\":\"FlagList\"}");
+                "{\"active\":true,\"blobId\":\"" + FlagsBlob + "\",\"id\":\"" + Guid.NewGuid() + "\",\"name\":\"Flags\",\"type\":\"FlagList\"," + Centroid() + "}");
             File.WriteAllText(System.IO.Path.Combine(folder, "{" + FlagsBlob + "}.geojson"),
                 "{\"type\":\"FeatureCollection\",\"features\":[{\"type\":\"Feature\",\"geometry\":{\"type\":\"Polygon\",\"coordinates\":[" + Ring(Zone) + "]},\"properties\":{}}]}");
             File.WriteAllText(System.IO.Path.Combine(folder, "scout_boundary.json"),
-                "{\"active\":false,\"blobId\":\"" + BoundaryBlob + "\",\"id\":\"" + Guid.NewGuid() + "\",\"area\":12000,\"type\":\"BoundaryZone\"," +
-                "\"centroid\":{\"x\":3932000.0,\"y\":344000.0,\"z\":5002800.0}}");
+                "{\"active\":false,\"blobId\":\"" + BoundaryBlob + "\",\"id\":\"" + Guid.NewGuid() + "\",\"area\":12000,\"type\":\"BoundaryZone\"," + Centroid() + "}");
             File.WriteAllText(System.IO.Path.Combine(folder, "{" + BoundaryBlob + "}.geojson"),
                 "{\"type\":\"FeatureCollection\",\"features\":[{\"type\":\"Feature\",\"geometry\":{\"type\":\"Polygon\",\"coordinates\":[" + Ring(Zone) + "]},\"properties\":{}}]}");
 
@@ -94,6 +93,15 @@ namespace FieldManager.Tests
             new FastZip().CreateZip(zipFile, folder, false, null);
             Directory.Delete(folder, true);
             return zipFile;
+        }
+
+        /// <summary>
+        /// The zone's centre as the scout files give it, in ECEF.
+        /// </summary>
+        private static string Centroid()
+        {
+            Cartesian c = Ecef(52.0005, 5.001, 10.0);
+            return string.Format(CultureInfo.InvariantCulture, "\"centroid\":{{\"x\":{0},\"y\":{1},\"z\":{2}}}", c.X, c.Y, c.Z);
         }
 
         private static string Ring(double[][] points)

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Mivatix.FM.Classes;
 using Mivatix.FM.UserControls;
+using Raven.Gardevel;
 
 namespace Mivatix.FM.Forms {
 	/// <summary>
@@ -23,6 +24,7 @@ namespace Mivatix.FM.Forms {
         private ToolStripButton tsbExport;
         private ToolStripButton tsbDelete;
         private ToolStripButton tsbGoogleEarth;
+        private ToolStripButton tsbImport;
         private SplitContainer splitMain;
         private SplitContainer splitLeft;
         private TreeView tvFields;
@@ -70,6 +72,23 @@ namespace Mivatix.FM.Forms {
             loadFields();
             if (selected != null)
                 this.tvFields.SelectedNode = findNode(this.tvFields.Nodes, selected);
+        }
+
+        /// <summary>
+        /// Imports a job archive: it is extracted into a folder of its own in the job archive folder
+        /// and listed, or refused when it has no manifest.
+        /// </summary>
+        public void ImportJobArchive(string zipFile) {
+            string folder = Path.Combine(Controller.GffPath, Path.GetFileNameWithoutExtension(zipFile));
+            Gardevel job = new Gardevel();
+            job.Extract(zipFile, folder);
+            if (!job.ReadManifest(folder)) {
+                Directory.Delete(folder, true);
+                MessageBox.Show(Controller.GetResourceString("msgNoManifest"), Controller.GetResourceString("msgError"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            loadFields();
+            this.tvFields.SelectedNode = findNode(this.tvFields.Nodes, Path.GetFileName(folder));
         }
 
         /// <summary>
@@ -160,6 +179,7 @@ namespace Mivatix.FM.Forms {
             this.tsbExport.ToolTipText = Controller.GetResourceString("btnExport");
             this.tsbDelete.ToolTipText = Controller.GetResourceString("btnDeleteTask");
             this.tsbGoogleEarth.ToolTipText = Controller.GetResourceString("btnGoogleEarth");
+            this.tsbImport.ToolTipText = Controller.GetResourceString("btnImportJob");
         }
 
         /// <summary>
@@ -182,6 +202,10 @@ namespace Mivatix.FM.Forms {
                 for (int j = 0; j < Controller.MyKmlFields[i].Tasks.Count; j++)
                     ndField.Nodes.Add(Controller.MyKmlFields[i].Tasks[j].Name).Tag = j;
             }
+            string[] jobs = Directory.GetDirectories(Controller.GffPath);
+            Array.Sort(jobs, StringComparer.OrdinalIgnoreCase);
+            foreach (string job in jobs)
+                this.tvFields.Nodes.Add(Path.GetFileName(job)).Tag = job;
             this.tvFields.ExpandAll();
             this.tvFields.EndUpdate();
 
@@ -207,6 +231,15 @@ namespace Mivatix.FM.Forms {
                 panel.Dock = DockStyle.Top;
                 this.splitLeft.Panel2.Controls.Add(panel);
             }
+        }
+
+        private void showJob(string folder) {
+            // the job panel has no autosteer or operation filter: its applied path is drawn whole
+            Controller.FilterOnAutoSteer = Controller.FilterOnOperationMode = false;
+            ucGardevelInfo info = new ucGardevelInfo(this);
+            showPanel(info);
+            info.DisplayInfo(folder);
+            info.DisplayMap(Controller.MyMap);
         }
 
         private void showField(int fieldIndex) {
@@ -237,7 +270,9 @@ namespace Mivatix.FM.Forms {
         #region Events
 
         private void tvFields_AfterSelect(object sender, TreeViewEventArgs e) {
-            if (e.Node.Level == 0)
+            if (e.Node.Tag is string)
+                showJob((string)e.Node.Tag);
+            else if (e.Node.Level == 0)
                 showField((int)e.Node.Tag);
             else
                 showTask((int)e.Node.Parent.Tag, (int)e.Node.Tag);
@@ -303,6 +338,13 @@ namespace Mivatix.FM.Forms {
             TreeNode node = this.tvFields.SelectedNode;
             if (node != null && node.Tag is int)
                 Controller.OpenGoogleEarth(Controller.SelectedField.Path);
+        }
+
+        private void tsbImport_Click(object sender, EventArgs e) {
+            using (OpenFileDialog archive = new OpenFileDialog() { Filter = "Job archive (*.zip)|*.zip" }) {
+                if (archive.ShowDialog(this) == DialogResult.OK)
+                    ImportJobArchive(archive.FileName);
+            }
         }
 
         private void tsbSettings_Click(object sender, EventArgs e) {
@@ -380,6 +422,7 @@ namespace Mivatix.FM.Forms {
             this.tsbExport = new System.Windows.Forms.ToolStripButton();
             this.tsbDelete = new System.Windows.Forms.ToolStripButton();
             this.tsbGoogleEarth = new System.Windows.Forms.ToolStripButton();
+            this.tsbImport = new System.Windows.Forms.ToolStripButton();
             this.splitMain = new System.Windows.Forms.SplitContainer();
             this.splitLeft = new System.Windows.Forms.SplitContainer();
             this.tvFields = new System.Windows.Forms.TreeView();
@@ -404,6 +447,7 @@ namespace Mivatix.FM.Forms {
             this.tsbExport,
             this.tsbDelete,
             this.tsbGoogleEarth,
+            this.tsbImport,
             this.tsbSettings});
             this.tsMain.Location = new System.Drawing.Point(0, 0);
             this.tsMain.Name = "tsMain";
@@ -475,6 +519,14 @@ namespace Mivatix.FM.Forms {
             this.tsbGoogleEarth.Name = "tsbGoogleEarth";
             this.tsbGoogleEarth.Size = new System.Drawing.Size(28, 28);
             this.tsbGoogleEarth.Click += new System.EventHandler(this.tsbGoogleEarth_Click);
+            // 
+            // tsbImport
+            // 
+            this.tsbImport.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tsbImport.Image = global::Mivatix.FM.Properties.Resources.import;
+            this.tsbImport.Name = "tsbImport";
+            this.tsbImport.Size = new System.Drawing.Size(28, 28);
+            this.tsbImport.Click += new System.EventHandler(this.tsbImport_Click);
             // 
             // splitMain
             // 
