@@ -157,23 +157,39 @@ namespace FieldManager.Tests
     }
 
     /// <summary>
-    /// Answers the message boxes that an action shows, and records their texts.
+    /// Answers the modal dialogs that an action opens: message boxes with the given answer (their
+    /// texts are recorded), file dialogs with the given file, and any other dialog through a handler.
     /// </summary>
     public static class Dialogs
     {
-        public static List<string> Answer(DialogResult answer, Action action)
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        public static List<string> Answer(DialogResult answer, Action action, string file = null, Action<Form> other = null)
         {
             List<string> texts = new List<string>();
+            HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             Timer timer = new Timer() { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    System.Reflection.FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    if (text == null || form.DialogResult != DialogResult.None)
+                    if (!form.Visible || !seen.Add(form))
                         continue;
-                    texts.Add(form.Text + ": " + text.GetValue(form));
-                    form.DialogResult = answer;
+                    System.Reflection.FieldInfo text = form.GetType().GetField("msgbox_text", Private);
+                    System.Reflection.FieldInfo owner = form.GetType().GetField("owner", Private);
+                    if (text != null)
+                    {
+                        texts.Add(form.Text + ": " + text.GetValue(form));
+                        form.DialogResult = answer;
+                    }
+                    else if (owner != null && owner.GetValue(form) is FileDialog)
+                    {
+                        FileDialog dialog = (FileDialog)owner.GetValue(form);
+                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = file;
+                        ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
+                    }
+                    else
+                        other(form);
                 }
             };
             timer.Start();

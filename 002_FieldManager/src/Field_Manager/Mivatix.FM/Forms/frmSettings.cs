@@ -153,7 +153,7 @@ namespace Mivatix.FM.Forms {
             this.label8.Text = Controller.MySettings.General.VtdFolder;
 
 		    if (!String.IsNullOrEmpty(Controller.MySettings.Rapport.Logo)) {
-		        this.lblLogo.Text = this.logo = Controller.MySettings.Rapport.Logo.Replace(Controller.ImagePath, "").Replace("\\", "");
+		        this.lblLogo.Text = this.logo = Controller.MySettings.Rapport.Logo.Replace(Controller.ImagePath, "").Replace(Path.DirectorySeparatorChar.ToString(), "");
 		    }
             if (!String.IsNullOrEmpty(Controller.MySettings.Rapport.MyName)) {
                 this.lblMyName.Text = this.myName = Controller.MySettings.Rapport.MyName;
