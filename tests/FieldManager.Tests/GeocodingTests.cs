@@ -1,0 +1,104 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Mivatix.FM;
+using Mivatix.FM.Classes;
+using Mivatix.FM.Forms;
+using Xunit;
+
+namespace FieldManager.Tests
+{
+    /// <summary>
+    /// GeoLocation against the reverse-geocoding stand-in (stubs/geocoder.js), which each test starts
+    /// on the port that the test configuration names.
+    /// </summary>
+    public class GeocodingTests : Home
+    {
+        private readonly Process geocoder;
+        private readonly TempFolder downloads = new TempFolder();
+
+        public GeocodingTests()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs", "geocoder.js")))
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            geocoder = Process.Start(new ProcessStartInfo("node", "\"" + Path.Combine(root, "stubs", "geocoder.js") + "\" 18085")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            Assert.StartsWith("geocoder stand-in on", geocoder.StandardOutput.ReadLine());
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            downloads.Dispose();
+            if (!geocoder.HasExited)
+                geocoder.Kill();
+            geocoder.WaitForExit();
+        }
+
+        private static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        private static string Ask(double latitude, double longitude)
+        {
+            string answer = null;
+            GeoLocation location = new GeoLocation();
+            location.GoogleAddressReceived += (sender, e) => answer = e.Message;
+            location.GetGeoLocation(latitude, longitude);
+            WaitFor(() => answer != null);
+            return answer;
+        }
+
+        [Fact]
+        public void AddressOfAPointAndAnInvalidPoint()
+        {
+            Assert.Equal("52°00'01.8\"N 5°00'03.6\"E", Ask(52.0005, 5.001));
+            Assert.Equal("Error: INVALID_REQUEST", Ask(95.0, 5.0));
+        }
+
+        [Fact]
+        public void FieldAndJobShowTheAddressOfTheirReferencePoint()
+        {
+            WriteField("north", "North", "Jan", new[] { "5.0,52.0,10 5.002,52.0,10" });
+            frmMain main = Start();
+            Select(main, Tree(main).Nodes[0]);
+
+            Label address = Find<Label>(main, "lblAddress");
+            WaitFor(() => address.Text != "Requesting address...");
+            Assert.Equal("52°00'00.0\"N 5°00'00.0\"E", address.Text);
+            Assert.Equal(address.Text, Controller.MyMap.Address);
+
+            Dialogs.Answer(DialogResult.OK, () => main.ImportJobArchive(new JobArchive().WriteZip(downloads.File("spraying.zip"))));
+            WaitFor(() => Controller.MyMap.Address != "-");
+            Assert.Equal("52°00'01.8\"N 5°00'03.6\"E", Controller.MyMap.Address);
+        }
+
+        [Fact]
+        public void WithoutTheServiceThePanelShowsTheFailureAndGoesOn()
+        {
+            geocoder.Kill();
+            geocoder.WaitForExit();
+            WriteField("north", "North", "Jan", new[] { "5.0,52.0,10 5.002,52.0,10" });
+            frmMain main = Start();
+            Select(main, Tree(main).Nodes[0]);
+
+            Label address = Find<Label>(main, "lblAddress");
+            WaitFor(() => address.Text != "Requesting address...");
+            Assert.StartsWith("Error: ", address.Text);
+            Assert.Equal("90.000°\r\n137.36m", Controller.MyMap.ReferenceLines.Single().Label);
+        }
+    }
+}
