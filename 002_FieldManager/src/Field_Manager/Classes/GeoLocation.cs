@@ -46,20 +46,18 @@ namespace Mivatix.FM.Classes
             client.DownloadStringCompleted += (sender, e) =>
             {
                 client.Dispose();
+                string failure = Controller.GetResourceString("msgError") + ": ";
                 string address;
                 try
                 {
-                    if (e.Error != null)
-                        throw e.Error;
+                    // Result throws with the download's error when there is one
                     JObject answer = JObject.Parse(e.Result);
                     string status = (string)answer["status"];
-                    if (status != "OK")
-                        throw new WebException(status);
-                    address = (string)answer["results"][0]["formatted_address"];
+                    address = status == "OK" ? (string)answer["results"][0]["formatted_address"] : failure + status;
                 }
                 catch (Exception ex)
                 {
-                    address = Controller.GetResourceString("msgError") + ": " + ex.Message;
+                    address = failure + (ex.InnerException ?? ex).Message;
                 }
                 if (GoogleAddressReceived != null)
                     GoogleAddressReceived(this, new MsgEventArgs(address));
