@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -48,6 +49,17 @@ namespace Mivatix.FM.Forms {
 
             Controller.MyMap = new MapDrawing(this.pbMap.Size);
             Controller.MyMap.Changed += (sender, e) => this.pbMap.Invalidate();
+
+            Controller.activeMapType = useBing ? Controller.MapType.BingMap : Controller.MapType.PictureMap;
+            if (useBing) {
+                // the browser map in the map's place: the map page beside the program, with the Bing Maps key of the settings
+                Controller.browser = new WebBrowser() { Dock = DockStyle.Fill, Name = "wbMap" };
+                this.pbMap.Visible = false;
+                this.splitMain.Panel2.Controls.Add(Controller.browser);
+                UriBuilder page = new UriBuilder(new Uri(Path.Combine(Application.StartupPath, "map.html")));
+                page.Query = "key=" + Uri.EscapeDataString(ConfigurationManager.AppSettings["BingMapsKey"] ?? "");
+                Controller.browser.Navigate(page.Uri);
+            }
             loadFields();
 		}
 		#endregion
@@ -244,6 +256,8 @@ namespace Mivatix.FM.Forms {
 
         private void showField(int fieldIndex) {
             Controller.SelectedFieldIndex = fieldIndex;
+            if (Controller.activeMapType == Controller.MapType.BingMap)
+                Controller.showFieldInBrowser();
             if (Controller.SelectedTaskIndex != -1)
                 Controller.SelectedTaskIndex = -1;
             if (Controller.SelectedField.hasCoverageInfo && Controller.SelectedField.coverageInfo.PartCoverage.TravelledPath.Count == 0)
@@ -258,6 +272,8 @@ namespace Mivatix.FM.Forms {
         private void showTask(int fieldIndex, int taskIndex) {
             Controller.SelectedFieldIndex = fieldIndex;
             Controller.SelectedTaskIndex = taskIndex;
+            if (Controller.activeMapType == Controller.MapType.BingMap)
+                Controller.showRegistrationInBrowser();
 
             ucKmlTaskInfo info = new ucKmlTaskInfo(this);
             showPanel(info);

@@ -1,0 +1,31 @@
+using System.IO;
+using System.Windows.Forms;
+using Mivatix.FM;
+using Mivatix.FM.Forms;
+using Xunit;
+
+namespace FieldManager.Tests
+{
+    public class BrowserMapTests : Home
+    {
+        [Fact]
+        public void BrowserTakesTheMapsPlaceAndNavigatesToTheMapPage()
+        {
+            WriteField("north", "North", "Jan", new[] { "5.0,52.0,10 5.002,52.0,10" });
+            frmMain main = new frmMain(true);
+            main.Show();
+            Application.DoEvents();
+
+            WebBrowser browser = Find<WebBrowser>(main, "wbMap");
+            Assert.Same(Controller.browser, browser);
+            Assert.True(browser.Visible);
+            Assert.False(Find<PictureBox>(main, "pbMap").Visible);
+            Assert.Equal(Controller.MapType.BingMap, Controller.activeMapType);
+            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(typeof(frmMain).Assembly.Location), "map.html")));
+
+            main.Dispose();
+            Start();
+            Assert.Equal(Controller.MapType.PictureMap, Controller.activeMapType);
+        }
+    }
+}
