@@ -11,7 +11,7 @@ namespace FieldManager.Tests
         [Fact]
         public void BrowserTakesTheMapsPlaceAndNavigatesToTheMapPage()
         {
-            WriteField("north", "North", "Jan", new[] { "5.0,52.0,10 5.002,52.0,10" });
+            // no field: with no browser engine under Mono, drawing a field in the page would fail
             frmMain main = new frmMain(true);
             main.Show();
             Application.DoEvents();
@@ -21,7 +21,7 @@ namespace FieldManager.Tests
             Assert.True(browser.Visible);
             Assert.False(Find<PictureBox>(main, "pbMap").Visible);
             Assert.Equal(Controller.MapType.BingMap, Controller.activeMapType);
-            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(typeof(frmMain).Assembly.Location), "map.html")));
+            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(new System.Uri(typeof(frmMain).Assembly.CodeBase).LocalPath), "map.html")));
 
             main.Dispose();
             Start();
