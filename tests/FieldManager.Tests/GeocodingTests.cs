@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -74,12 +75,15 @@ namespace FieldManager.Tests
         {
             WriteField("north", "North", "Jan", new[] { "5.0,52.0,10 5.002,52.0,10" });
             frmMain main = Start();
+            List<string> redrawnWith = new List<string>();
+            Controller.MyMap.Changed += (sender, e) => redrawnWith.Add(Controller.MyMap.Address);
             Select(main, Tree(main).Nodes[0]);
 
             Label address = Find<Label>(main, "lblAddress");
             WaitFor(() => address.Text != "Requesting address...");
             Assert.Equal("52°00'00.0\"N 5°00'00.0\"E", address.Text);
             Assert.Equal(address.Text, Controller.MyMap.Address);
+            Assert.Contains(address.Text, redrawnWith);
 
             Dialogs.Answer(DialogResult.OK, () => main.ImportJobArchive(new JobArchive().WriteZip(downloads.File("spraying.zip"))));
             WaitFor(() => Controller.MyMap.Address != "-");

@@ -19,7 +19,7 @@ namespace Mivatix.FM.Classes
  
 
         public string Title { set { mapTitle = value; } }
-        public string Address { get { return mapAddress; } set { mapAddress = value; } }
+        public string Address { get { return mapAddress; } set { mapAddress = value; if (Changed != null) Changed(this, EventArgs.Empty); } }
 
         public enum LegendType
         {

@@ -550,7 +550,7 @@ namespace Mivatix.FM.Forms {
             this.splitMain.Location = new System.Drawing.Point(0, 31);
             this.splitMain.Name = "splitMain";
             this.splitMain.Size = new System.Drawing.Size(1184, 730);
-            this.splitMain.SplitterDistance = 575;
+            this.splitMain.SplitterDistance = 680;
             this.splitMain.TabIndex = 1;
             // 
             // splitMain.Panel1
@@ -567,7 +567,7 @@ namespace Mivatix.FM.Forms {
             this.splitLeft.Location = new System.Drawing.Point(0, 0);
             this.splitLeft.Name = "splitLeft";
             this.splitLeft.Orientation = System.Windows.Forms.Orientation.Horizontal;
-            this.splitLeft.Size = new System.Drawing.Size(575, 730);
+            this.splitLeft.Size = new System.Drawing.Size(680, 730);
             this.splitLeft.SplitterDistance = 300;
             this.splitLeft.TabIndex = 0;
             // 
@@ -582,7 +582,7 @@ namespace Mivatix.FM.Forms {
             this.tvFields.HideSelection = false;
             this.tvFields.Location = new System.Drawing.Point(0, 0);
             this.tvFields.Name = "tvFields";
-            this.tvFields.Size = new System.Drawing.Size(575, 300);
+            this.tvFields.Size = new System.Drawing.Size(680, 300);
             this.tvFields.TabIndex = 0;
             this.tvFields.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvFields_AfterSelect);
             // 
@@ -592,7 +592,7 @@ namespace Mivatix.FM.Forms {
             this.pbMap.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pbMap.Location = new System.Drawing.Point(0, 0);
             this.pbMap.Name = "pbMap";
-            this.pbMap.Size = new System.Drawing.Size(605, 730);
+            this.pbMap.Size = new System.Drawing.Size(500, 730);
             this.pbMap.TabIndex = 0;
             this.pbMap.TabStop = false;
             this.pbMap.Paint += new System.Windows.Forms.PaintEventHandler(this.pbMap_Paint);
