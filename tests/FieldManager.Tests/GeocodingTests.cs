@@ -74,9 +74,10 @@ namespace FieldManager.Tests
         public void FieldAndJobShowTheAddressOfTheirReferencePoint()
         {
             WriteField("north", "North", "Jan", new[] { "5.0,52.0,10 5.002,52.0,10" });
-            frmMain main = Start();
+            frmMain main = new frmMain(false);
             List<string> redrawnWith = new List<string>();
             Controller.MyMap.Changed += (sender, e) => redrawnWith.Add(Controller.MyMap.Address);
+            main.Show();
             Select(main, Tree(main).Nodes[0]);
 
             Label address = Find<Label>(main, "lblAddress");
