@@ -102,6 +102,11 @@ namespace FieldManager.Tests
             XmlDocument data = new XmlDocument();
             data.Load(Path.Combine(Data, "TaskData", "2024", "t-1.xml"));
             Assert.Equal("Tulips", data.SelectSingleNode("Task/Name").InnerText);
+
+            // the program's list follows: the task shows its new name when selected again
+            Select(main, Tree(main).Nodes[0].Nodes[1]);
+            Select(main, task);
+            Assert.Equal("Tulips", Find<TextBox>(main, "txtName").Text);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Mivatix.FM;
@@ -89,6 +90,8 @@ namespace FieldManager.Tests
             Assert.Equal("Planting", Find<TextBox>(main, "txtName").Text, ignoreCase: true);
             Assert.Equal("Planter", Find<Label>(main, "lblImplementName").Text);
             Assert.Equal("3.000 m", Find<Label>(main, "lblWorkWidth").Text);
+            Assert.Equal("0hr 0min 3sec", Find<Label>(main, "lblTotalDuration").Text);
+            Assert.Equal(EastMetres(0.0018) * 2 * 3, double.Parse(Find<Label>(main, "lblTotalArea").Text.Replace(" m²", ""), CultureInfo.InvariantCulture), 1);
 
             Select(main, tree.Nodes[1]);
             Assert.Equal(1, Controller.SelectedFieldIndex);

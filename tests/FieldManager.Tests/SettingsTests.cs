@@ -95,6 +95,27 @@ namespace FieldManager.Tests
             Assert.Equal(Root, Controller.MySettings.General.LocalFolder);
         }
 
+        [Fact]
+        public void ApplyOnAnotherDataFolderListsItsFields()
+        {
+            WriteField("south", "South", "Piet", new[] { "5.0,51.99,10 5.0,51.991,10" });
+            frmMain main = StartWithField();
+            Select(main, Tree(main).Nodes[0].Nodes[0]);
+            using (TempFolder other = new TempFolder())
+            {
+                string fields = Directory.CreateDirectory(Path.Combine(other.Path, "MIVATIX", "Fields")).FullName;
+                File.Move(WriteField("west", "West", "Kees", new[] { "4.0,52.0,10 4.001,52.0,10" }), Path.Combine(fields, "west.kml"));
+                frmSettings settings = Open(main);
+                Get<Label>(settings, "lblLocation").Text = other.Path;
+                Get<Button>(settings, "btnApply").PerformClick();
+
+                Assert.Equal(new[] { "West" }, Tree(main).Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Select(main, Tree(main).Nodes[0]);
+                Assert.Equal("West", Find<TextBox>(main, "txtName").Text);
+                Get<Button>(settings, "btnCancel").PerformClick();
+            }
+        }
+
         private static Action<Form> Fill(string value1, string value2, DialogResult result)
         {
             return form =>

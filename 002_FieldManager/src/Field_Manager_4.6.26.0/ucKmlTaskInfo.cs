@@ -74,6 +74,7 @@ namespace Mivatix.FM.UserControls {
 
             // Save information in memory
             this.taskInfo.Name = this.txtName.Text;
+            Controller.SelectedTask = this.taskInfo;
 
             // Save task name in field
             XmlDocument xmlDoc = new XmlDocument();

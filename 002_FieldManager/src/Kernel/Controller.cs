@@ -855,15 +855,26 @@ namespace Mivatix.FM
             CoordinateConverter crs = new CoordinateConverter(CoordinateType.Tangent);
             crs.UpdateTangentPlane(SelectedField.ReferencePoint);
 
+            // the totals: each part field's travelled length times the work width, and its time
+            TaskInfo tsk = SelectedTask;
             for (int i = 0; i < SelectedTask.PartFields.Count; i++)
             {
+                double length = 0;
                 for (int j = 0; j < SelectedTask.PartFields[i].TravelledPath.Count; j++)
                 {
                     PartFieldSample itt = SelectedTask.PartFields[i].TravelledPath[j];
                     itt.XYZ = crs.Convert(itt.LLA);
                     SelectedTask.PartFields[i].TravelledPath[j] = itt;
+                    if (j > 0)
+                        length += CrsDefs.Distance2D(SelectedTask.PartFields[i].TravelledPath[j - 1].XYZ, itt.XYZ);
                 }
+                PartFieldInfo part = tsk.PartFields[i];
+                part.Area = (float)(length * WorkWidth);
+                tsk.PartFields[i] = part;
+                tsk.TotalDuration += part.TotalTime;
+                tsk.TotalArea += part.Area / MySettings.Measurement.AreaConversion;
             }
+            SelectedTask = tsk;
         }
 
         /// <summary>

@@ -198,6 +198,9 @@ namespace Mivatix.FM.Forms {
         /// Reads every field file of the data folder and lists the fields with their tasks in the tree.
         /// </summary>
         private void loadFields() {
+            // clear the tree while the old list is in place: clearing may select another node of it
+            this.tvFields.BeginUpdate();
+            this.tvFields.Nodes.Clear();
             Controller.MyFolder = Path.Combine(Controller.MySettings.General.LocalFolder, "MIVATIX");
             Controller.MyKmlFields = new List<FieldInfo>();
 
@@ -206,8 +209,6 @@ namespace Mivatix.FM.Forms {
             foreach (string file in files)
                 Controller.MyKmlFields.Add(ReadField(file));
 
-            this.tvFields.BeginUpdate();
-            this.tvFields.Nodes.Clear();
             for (int i = 0; i < Controller.MyKmlFields.Count; i++) {
                 TreeNode ndField = this.tvFields.Nodes.Add(Controller.MyKmlFields[i].Name);
                 ndField.Tag = i;
