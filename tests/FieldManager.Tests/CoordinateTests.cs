@@ -123,6 +123,17 @@ namespace FieldManager.Tests
         }
 
         [Fact]
+        public void DouglasPeuckerKeepsEveryCornerOfAClosedRing()
+        {
+            double[][] corners = { new[] { 52, 5.0 }, new[] { 52, 5.003 }, new[] { 52.002, 5.003 }, new[] { 52.002, 5.0 }, new[] { 52, 5.0 } };
+            Geodetic[] ring = corners.Select(c => { Geodetic g = new Geodetic(); g.FromDegrees(c[0], c[1], 0); return g; }).ToArray();
+            Assert.Equal(ring, CrsDefs.DouglasPeuckerReduction(ring, 1e-6));
+
+            Cartesian[] square = corners.Select(c => new Cartesian(c[1] * 1000, c[0] * 1000)).ToArray();
+            Assert.Equal(square, CrsDefs.DouglasPeuckerReduction(square, 1e-6));
+        }
+
+        [Fact]
         public void DistanceAndHeading()
         {
             Cartesian a = new Cartesian(0, 0);

@@ -226,6 +226,11 @@ namespace FieldManager.Tests
             type.SelectedIndex = (int)Controller.CoverageDataTypes.Speed;
             Assert.Equal(3f, map.legendAverage, 3);
             Assert.Equal("km/h", map.legendAddition);
+            // temperature and humidity: each sample coloured by its value in the legend's range
+            type.SelectedIndex = (int)Controller.CoverageDataTypes.Temperature;
+            Assert.Equal(4, map.TaskLines.Select(l => l.LineColor).Distinct().Count());
+            type.SelectedIndex = (int)Controller.CoverageDataTypes.Humidity;
+            Assert.Equal(4, map.TaskLines.Select(l => l.LineColor).Distinct().Count());
             type.SelectedIndex = (int)Controller.CoverageDataTypes.GPSMode;
             Assert.Equal(MapDrawing.LegendType.GPS, map.legendType);
             Assert.Equal(System.Drawing.Color.FromArgb(0, 176, 240).ToArgb(), map.TaskLines[1].LineColor.ToArgb());

@@ -92,6 +92,19 @@ namespace FieldManager.Tests
         }
 
         [Fact]
+        public void AFieldWestOfGreenwichHasTheAddressOfItsOwnPlace()
+        {
+            string field = WriteField("west", "West", "Jan", new[] { "-1.68,48.11,10 -1.678,48.11,10" });
+            File.WriteAllText(field, File.ReadAllText(field).Replace("5.0,52.0,10", "-1.68,48.11,10"));
+            frmMain main = Start();
+            Select(main, Tree(main).Nodes[0]);
+
+            Label address = Find<Label>(main, "lblAddress");
+            WaitFor(() => address.Text != "Requesting address...");
+            Assert.Equal("48°06'36.0\"N 1°40'48.0\"W", address.Text);
+        }
+
+        [Fact]
         public void WithoutTheServiceThePanelShowsTheFailureAndGoesOn()
         {
             geocoder.Kill();

@@ -158,7 +158,8 @@ namespace FieldManager.Tests
 
     /// <summary>
     /// Answers the modal dialogs that an action opens: message boxes with the given answer (their
-    /// texts are recorded), file dialogs with the given file, and any other dialog through a handler.
+    /// texts are recorded), file dialogs with the given file (the folder they open in is recorded),
+    /// and any other dialog through a handler.
     /// </summary>
     public static class Dialogs
     {
@@ -185,6 +186,7 @@ namespace FieldManager.Tests
                     else if (owner != null && owner.GetValue(form) is FileDialog)
                     {
                         FileDialog dialog = (FileDialog)owner.GetValue(form);
+                        texts.Add(dialog.InitialDirectory);
                         ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = file;
                         ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
                     }

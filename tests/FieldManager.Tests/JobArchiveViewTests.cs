@@ -81,9 +81,11 @@ namespace FieldManager.Tests
             mapType.SelectedIndex = 3;
             Assert.Equal("°C", map.legendAddition);
             Assert.Equal(19f, map.legendAverage, 3);
+            Assert.NotEqual(map.TaskLines[0].LineColor, map.TaskLines[1].LineColor);
             mapType.SelectedIndex = 4;
             Assert.Equal("%", map.legendAddition);
             Assert.Equal(65f, map.legendAverage, 3);
+            Assert.NotEqual(map.TaskLines[0].LineColor, map.TaskLines[1].LineColor);
             mapType.SelectedIndex = 0;
             Assert.Equal(MapDrawing.LegendType.None, map.legendType);
             Assert.Empty(map.TaskLines);

@@ -150,7 +150,7 @@ namespace FieldManager.Tests
 
             string picked = Path.Combine(Data, "logo.png");
             new System.Drawing.Bitmap(4, 4).Save(picked, System.Drawing.Imaging.ImageFormat.Png);
-            Dialogs.Answer(DialogResult.OK, () => Get<Button>(settings, "btnLogo").PerformClick(), file: picked);
+            Assert.Equal(new[] { Root }, Dialogs.Answer(DialogResult.OK, () => Get<Button>(settings, "btnLogo").PerformClick(), file: picked));
             string copy = Path.Combine(Controller.ImagePath, "logo.png");
             Assert.True(File.Exists(copy));
             Assert.Equal("logo.png", Get<LinkLabel>(settings, "lblLogo").Text);

@@ -1032,14 +1032,14 @@ namespace Mivatix.FM
         public static void showFieldInBrowser()
         {
             StringBuilder builder = new StringBuilder();
-            builder.Append(SelectedField.ReferencePoint.Latitude.ToString(CultureInfo.GetCultureInfo("en-US")) + "," + SelectedField.ReferencePoint.Longitude.ToString(CultureInfo.GetCultureInfo("en-US")));
+            builder.Append(SelectedField.ReferencePoint.ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US")) + "," + SelectedField.ReferencePoint.ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US")));
 
             StringBuilder boundBuIlder = new StringBuilder();     
             for (int j = 0; j < SelectedField.ReferenceLinesXYZ.Count; j++)
             {
                 for (int i1 = 0; i1 < SelectedField.ReferenceLinesXYZ[j].Length; i1++)
                 {
-                    boundBuIlder.AppendFormat("{0},{1},", SelectedField.ReferenceLinesLLA[j][i1].Latitude.ToString(CultureInfo.GetCultureInfo("en-US")), SelectedField.ReferenceLinesLLA[j][i1].Longitude.ToString(CultureInfo.GetCultureInfo("en-US")));
+                    boundBuIlder.AppendFormat("{0},{1},", SelectedField.ReferenceLinesLLA[j][i1].ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US")), SelectedField.ReferenceLinesLLA[j][i1].ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US")));
                 }
             }
 
@@ -1049,7 +1049,7 @@ namespace Mivatix.FM
             string result = "";
             foreach (POIInfo info in SelectedField.PointsOfInterest)
             {
-                string loc = info.LLA.Latitude.ToString(CultureInfo.GetCultureInfo("en-US")) + "," + info.LLA.Longitude.ToString(CultureInfo.GetCultureInfo("en-US"));
+                string loc = info.LLA.ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US")) + "," + info.LLA.ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US"));
                 result += loc + "," + info.Color + "," + info.Description + ";";
             }
 
@@ -1138,9 +1138,9 @@ namespace Mivatix.FM
 
                     polyColors.Add(ColorTable[int_num % ColorTable.Length]);
 
-                    builder.Append(info.TravelledPath[0].LLA.Latitude.ToString(CultureInfo.GetCultureInfo("en-US")));
+                    builder.Append(info.TravelledPath[0].LLA.ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US")));
                     builder.Append(";");
-                    builder.Append(info.TravelledPath[0].LLA.Longitude.ToString(CultureInfo.GetCultureInfo("en-US")));
+                    builder.Append(info.TravelledPath[0].LLA.ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US")));
                     builder.Append(";");
                     builder.Append(int_num);
                     builder.Append("|");
@@ -1164,8 +1164,8 @@ namespace Mivatix.FM
                         {
                             if (poly[i].IsValid)
                             {
-                                builder.Append(poly[i].Latitude.ToString(CultureInfo.GetCultureInfo("en-US"))); builder.Append(",");
-                                builder.Append(poly[i].Longitude.ToString(CultureInfo.GetCultureInfo("en-US"))); builder.Append(";");
+                                builder.Append(poly[i].ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US"))); builder.Append(",");
+                                builder.Append(poly[i].ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US"))); builder.Append(";");
                             }
                         }
                         builder.Remove(builder.Length-1,1); builder.Append("|");
@@ -1501,8 +1501,8 @@ namespace Mivatix.FM
                         {
                             if (poly[i1].IsValid)
                             {
-                                line_builder.Append(poly[i1].Latitude.ToString(CultureInfo.GetCultureInfo("en-US"))); line_builder.Append(",");
-                                line_builder.Append(poly[i1].Longitude.ToString(CultureInfo.GetCultureInfo("en-US"))); line_builder.Append(";");
+                                line_builder.Append(poly[i1].ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US"))); line_builder.Append(",");
+                                line_builder.Append(poly[i1].ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US"))); line_builder.Append(";");
                             }
                             else
                             {
@@ -1645,11 +1645,11 @@ namespace Mivatix.FM
                         }
                         if (drawItem == CoverageDataTypes.Temperature)
                         {
-                            lineColor = getColorForValue((pci.TravelledPath[i].Temperature - minValues.Temperature) * sfValues.Temperature, 0, maxValues.Temperature);
+                            lineColor = getColorForValue(pci.TravelledPath[i].Temperature, MyMap.legendValue0, MyMap.legendValue4);
                         }
                         if (drawItem == CoverageDataTypes.Humidity)
                         {
-                            lineColor = getColorForValue((pci.TravelledPath[i].Humidity - minValues.Humidity) * sfValues.Humidity, 0, 100);
+                            lineColor = getColorForValue(pci.TravelledPath[i].Humidity, MyMap.legendValue0, MyMap.legendValue4);
                         }
                         if (drawItem == CoverageDataTypes.Direction)
                         {

@@ -150,7 +150,7 @@ namespace Mivatix.FM.UserControls
                 return;
 
             mapDrawing.Address = "-";
-            locator.GetGeoLocation(Centroid.Latitude, Centroid.Longitude);
+            locator.GetGeoLocation(Centroid.ToDegrees()[0], Centroid.ToDegrees()[1]);
 
             crs = new CoordinateConverter(CoordinateType.Tangent);
             crs.SetTangentPlane(Centroid);

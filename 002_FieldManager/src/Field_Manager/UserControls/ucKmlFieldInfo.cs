@@ -167,7 +167,7 @@ namespace Mivatix.FM.UserControls
             lblAddress.Text = Controller.GetResourceString("lblRequestAddress");
             GeoLocation gl = new GeoLocation();
             gl.GoogleAddressReceived += new GeoLocation.MessageEventHandler(onGoogleMapsAddressReceived);
-            gl.GetGeoLocation(Controller.SelectedField.ReferencePoint.Latitude, Controller.SelectedField.ReferencePoint.Longitude);
+            gl.GetGeoLocation(Controller.SelectedField.ReferencePoint.ToDegrees()[0], Controller.SelectedField.ReferencePoint.ToDegrees()[1]);
         }
 
         public void DislpayComboBoxWithAllDateAndTime()

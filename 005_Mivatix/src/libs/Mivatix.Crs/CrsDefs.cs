@@ -1056,6 +1056,8 @@ namespace Mivatix.Crs
             {
                 --firstPoint;
             }
+            if (firstPoint < coords.Length - 1)
+                pointIndexsToKeep.Add(firstPoint);   // the last distinct point of a closed line
 
             DouglasPeuckerReduction(coords, 0, firstPoint, tolerance, ref pointIndexsToKeep);
 
@@ -1090,6 +1092,8 @@ namespace Mivatix.Crs
                     break;
                 }
             }
+            if (firstPoint < coords.Length - 1)
+                pointIndexsToKeep.Add(firstPoint);   // the last distinct point of a closed line
 
             DouglasPeuckerReduction(coords, 0, firstPoint, tolerance, ref pointIndexsToKeep);
 

@@ -214,7 +214,7 @@ namespace Mivatix.FM.Forms {
 			this.numReductionFactor.Enabled = this.chkDouglasReduction.Checked;
 		}
         private void btnLogo_Click(object sender, EventArgs e) {
-            var mydocs = Environment.SpecialFolder.Personal.ToString();
+            var mydocs = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             OpenFileDialog fileDlg = new OpenFileDialog{
                 InitialDirectory = mydocs,
                 Filter = "Image files |*.jpg;*.gif;*.png;*.bmp"
