@@ -66,7 +66,7 @@ namespace FieldManager.Tests
         [Fact]
         public void AddressOfAPointAndAnInvalidPoint()
         {
-            Assert.Equal("52°00'01.8\"N 5°00'03.6\"E", Ask(52.0005, 5.001));
+            Assert.Equal("Mijdrecht, Netherlands", Ask(52.0005, 5.001));
             Assert.Equal("Error: INVALID_REQUEST", Ask(95.0, 5.0));
         }
 
@@ -82,13 +82,13 @@ namespace FieldManager.Tests
 
             Label address = Find<Label>(main, "lblAddress");
             WaitFor(() => address.Text != "Requesting address...");
-            Assert.Equal("52°00'00.0\"N 5°00'00.0\"E", address.Text);
+            Assert.Equal("Mijdrecht, Netherlands", address.Text);
             Assert.Equal(address.Text, Controller.MyMap.Address);
             Assert.Contains(address.Text, redrawnWith);
 
             Dialogs.Answer(DialogResult.OK, () => main.ImportJobArchive(new JobArchive().WriteZip(downloads.File("spraying.zip"))));
             WaitFor(() => Controller.MyMap.Address != "-");
-            Assert.Equal("52°00'01.8\"N 5°00'03.6\"E", Controller.MyMap.Address);
+            Assert.Equal("Mijdrecht, Netherlands", Controller.MyMap.Address);
         }
 
         [Fact]
@@ -101,7 +101,7 @@ namespace FieldManager.Tests
 
             Label address = Find<Label>(main, "lblAddress");
             WaitFor(() => address.Text != "Requesting address...");
-            Assert.Equal("48°06'36.0\"N 1°40'48.0\"W", address.Text);
+            Assert.Equal("Cesson-Sévigné, France", address.Text);   // at 1.68 E it would be Lucé
         }
 
         [Fact]
