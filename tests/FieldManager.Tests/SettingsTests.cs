@@ -100,7 +100,7 @@ namespace FieldManager.Tests
         {
             WriteField("south", "South", "Piet", new[] { "5.0,51.99,10 5.0,51.991,10" });
             frmMain main = StartWithField();
-            Select(main, Tree(main).Nodes[0].Nodes[0]);
+            Select(main, Tree(main).Nodes[0]);   // clearing the tree then selects the second field
             using (TempFolder other = new TempFolder())
             {
                 string fields = Directory.CreateDirectory(Path.Combine(other.Path, "MIVATIX", "Fields")).FullName;
