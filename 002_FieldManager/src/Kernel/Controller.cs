@@ -859,17 +859,16 @@ namespace Mivatix.FM
             TaskInfo tsk = SelectedTask;
             for (int i = 0; i < SelectedTask.PartFields.Count; i++)
             {
-                double length = 0;
+                Cartesian[] travelled = new Cartesian[SelectedTask.PartFields[i].TravelledPath.Count];
                 for (int j = 0; j < SelectedTask.PartFields[i].TravelledPath.Count; j++)
                 {
                     PartFieldSample itt = SelectedTask.PartFields[i].TravelledPath[j];
                     itt.XYZ = crs.Convert(itt.LLA);
                     SelectedTask.PartFields[i].TravelledPath[j] = itt;
-                    if (j > 0)
-                        length += CrsDefs.Distance2D(SelectedTask.PartFields[i].TravelledPath[j - 1].XYZ, itt.XYZ);
+                    travelled[j] = itt.XYZ;
                 }
                 PartFieldInfo part = tsk.PartFields[i];
-                part.Area = (float)(length * WorkWidth);
+                part.Area = (float)(CrsDefs.LineLength(travelled) * WorkWidth);
                 tsk.PartFields[i] = part;
                 tsk.TotalDuration += part.TotalTime;
                 tsk.TotalArea += part.Area / MySettings.Measurement.AreaConversion;
