@@ -60,6 +60,12 @@ namespace FieldManager.Tests
             Assert.Equal("Noord", north.Text);
             Assert.Equal(renamed, Controller.SelectedField.Path);
             Assert.Equal(renamed, Find<Label>(main, "lblFileName").Text);
+
+            // only the creator changes: the field keeps its file
+            Find<TextBox>(main, "txtCreator").Text = "Piet de Vries";
+            Assert.Equal(new[] { "Information: The changes have been saved." }, Click(main, "btnSave"));
+            kml.Load(renamed);
+            Assert.Equal("Piet de Vries", kml.SelectSingleNode("/kml/Document/Folder[name='field']/creator").InnerText);
         }
 
         [Fact]
@@ -229,6 +235,9 @@ namespace FieldManager.Tests
             // temperature and humidity: each sample coloured by its value in the legend's range
             type.SelectedIndex = (int)Controller.CoverageDataTypes.Temperature;
             Assert.Equal(4, map.TaskLines.Select(l => l.LineColor).Distinct().Count());
+            // 16 °C is a quarter of the range: halfway from blue to cyan; the middle is lime, the top red
+            Assert.Equal(new[] { System.Drawing.Color.FromArgb(0, 127, 255).ToArgb(), System.Drawing.Color.Lime.ToArgb(), System.Drawing.Color.Red.ToArgb() },
+                new[] { map.TaskLines[0].LineColor.ToArgb(), map.TaskLines[1].LineColor.ToArgb(), map.TaskLines[3].LineColor.ToArgb() });
             type.SelectedIndex = (int)Controller.CoverageDataTypes.Humidity;
             Assert.Equal(4, map.TaskLines.Select(l => l.LineColor).Distinct().Count());
             type.SelectedIndex = (int)Controller.CoverageDataTypes.GPSMode;
@@ -238,6 +247,9 @@ namespace FieldManager.Tests
             // autosteer only: the samples with steer mode 1 after the first (1 and 4), each a segment
             filter.SelectedIndex = 1;
             Assert.Equal(2, map.TaskLines.Count);
+            // the legend spreads over the filtered heights (10, 11 and 14 m) alone
+            type.SelectedIndex = (int)Controller.CoverageDataTypes.Height;
+            Assert.Equal(35f / 3 - 2 * (float)Math.Sqrt(13.0 / 3), map.legendValue0, 3);
             // operation mode: samples 1, 2 and 4 work
             filter.SelectedIndex = 2;
             Assert.Equal(3, map.TaskLines.Count);
@@ -266,6 +278,8 @@ namespace FieldManager.Tests
         [Fact]
         public void HeightMapsOfAFieldAndOfATask()
         {
+            WriteField("west", "West", "Jan", new[] { "5.0,52.0,10 5.0001,52.0,10" }, extra: "<Folder><name>heightmap</name><Grid><resolution>2.5</resolution>" +
+                "<xyzCoordinates>0,0,10 2.5,0,10 5,0,10 7.5,0,10 10,0,10 0,2.5,10 2.5,2.5,10 5,2.5,10 7.5,2.5,10 10,2.5,0 </xyzCoordinates></Grid></Folder>");
             frmMain main = StartWithTask("<Folder><name>heightmap</name><Grid><resolution>2.5</resolution>" +
                 "<xyzCoordinates>0,0,10 2.5,0,11 0,2.5,12 2.5,2.5,13 </xyzCoordinates></Grid></Folder>");
             Select(main, Tree(main).Nodes[0]);
@@ -290,6 +304,15 @@ namespace FieldManager.Tests
             Assert.False(map.DisplayHeightMap);
             Assert.Equal(2, map.TaskLines.Count);
             Assert.Equal("Show height map", toggle.Text);
+
+            // a cell three standard deviations below the mean takes the lowest band's colour
+            Select(main, Tree(main).Nodes[2]);
+            Click(main, "btnDisplayHeightMap");
+            System.Drawing.Bitmap drawn = new System.Drawing.Bitmap(map.DrawingArea.Width, map.DrawingArea.Height);
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(drawn))
+                map.Draw(g);
+            Assert.Contains(Enumerable.Range(30, drawn.Width / 2 - 30).SelectMany(x => Enumerable.Range(0, drawn.Height / 2).Select(y => drawn.GetPixel(2 * x, 2 * y).ToArgb())),
+                argb => argb == System.Drawing.Color.RoyalBlue.ToArgb());
         }
 
         [Fact]

@@ -442,7 +442,7 @@ namespace Mivatix.FM.Classes
             };
             var hr3 = new HeightRange
             {
-                MinValue = hr1.MinValue - 2 * standardDeviation,
+                MinValue = float.MinValue,   // "< max" in the legend: everything below
                 MaxValue = hr2.MinValue,
                 Color = Color.RoyalBlue
             };
@@ -455,7 +455,7 @@ namespace Mivatix.FM.Classes
             var hr5 = new HeightRange
             {
                 MinValue = hr4.MaxValue,
-                MaxValue = hr1.MaxValue + 2 * standardDeviation,
+                MaxValue = float.MaxValue,   // "> min" in the legend: everything above
                 Color = Color.Red
             };
             

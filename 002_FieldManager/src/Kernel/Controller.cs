@@ -119,12 +119,12 @@ namespace Mivatix.FM
                     val = min;
                 // min >= val <= max
                 double valScaled = (val - min) / (max - min);
-                double offset = 1.0 / ColorLegend.Length;
+                double offset = 1.0 / (ColorLegend.Length - 1);
                 double i = valScaled / offset;
                 int ti = (int)Math.Truncate(i);
                 double k = valScaled - (ti * offset);
                 double factoraro = k / offset;
-                ti = Math.Max(1, ti);
+                ti = Math.Max(1, ti + 1);
                 int ti2 = Math.Min(ti + 1, ColorLegend.Length);
                 Color color1 = ColorLegend[ti - 1];
                 Color color2 = ColorLegend[ti2 - 1];

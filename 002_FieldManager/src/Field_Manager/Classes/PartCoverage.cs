@@ -203,9 +203,12 @@ namespace Mivatix.FM.Classes
             double sumLLAheight = 0;
             double sumhum = 0;
             double sumtemp = 0;
+            int n = 0;
             for (int i = 0; i < this.TravelledPath.Count; i++)
             {
-                
+                // the samples that the averages take
+                if (i > 0 && Controller.FilterOnAutoSteer && this.TravelledPath[i].SteerMode != 1) continue;
+                n++;
                 sumhum += Math.Pow(this.TravelledPath[i].Humidity-avg.Humidity,2);
                 sumLLAheight += Math.Pow(this.TravelledPath[i].LLA.Height - avg.LLA.Height, 2);
                 sumspeed += Math.Pow(this.TravelledPath[i].Speed - avg.Speed, 2);
@@ -214,7 +217,7 @@ namespace Mivatix.FM.Classes
                 
 
             }
-            int N = this.TravelledPath.Count-1; 
+            int N = Math.Max(1, n - 1); 
             lHolder = new PartCoverageSample();
             lHolder.Speed = (float)Math.Sqrt(sumspeed/N);
             lHolder.DiffAge = (float)Math.Sqrt(sumdiff / N);

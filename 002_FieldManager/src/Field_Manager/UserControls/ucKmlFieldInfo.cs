@@ -97,8 +97,8 @@ namespace Mivatix.FM.UserControls
             // --- Build filename for the new field ---
             fileName = Path.Combine(Path.GetDirectoryName(Controller.SelectedField.Path), txtName.Text + Path.GetExtension(Controller.SelectedField.Path));
 
-            // --- Give a warning if the new file already exist and end the function ---
-            if (File.Exists(fileName))
+            // --- Give a warning if another file with the new name already exist and end the function ---
+            if (File.Exists(fileName) && fileName != Controller.SelectedField.Path)
             {
                 MessageBox.Show(Controller.GetResourceString("msgFileExists"), Controller.GetResourceString("msgError"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
