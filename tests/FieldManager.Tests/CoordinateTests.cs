@@ -26,9 +26,12 @@ namespace FieldManager.Tests
         [InlineData(CoordinateType.NL_RD, 52.15517, 5.38721, 155000.0, 463000.0, 0.5)]        // Amersfoort, RD origin
         [InlineData(CoordinateType.BE_LM72, 50.8467, 4.3597, 149362.489, 170699.594, 0.5)]   // Brussels, EPSG:31370
         [InlineData(CoordinateType.DE_GK, 50.0, 8.0, 3428379.327, 5540885.812, 2.0)]         // EPSG:31467, zone 3
+        [InlineData(CoordinateType.DE_GK, 53.55, 10.0, 3566351.014, 5935856.742, 4.0)]      // Hamburg, EPSG:31467, zone 3
         [InlineData(CoordinateType.UTM, 48.85826, 2.2945, 448251.857, 5411939.347, 0.1)]     // Eiffel tower, zone 31
         [InlineData(CoordinateType.UTM, 52.0, 7.0, 362705.634, 5762926.813, 0.1)]            // zone 32
+        [InlineData(CoordinateType.UTM, -33.8568, 151.2153, 334900.570, 6252288.753, 0.1)]   // Sydney, zone 56 south
         [InlineData(CoordinateType.WGS84, 52.0, 5.0, 3919992.887, 342954.939, 0.01)]         // geocentric, EPSG:4978
+        [InlineData(CoordinateType.WGS84, 40.4168, -3.7038, 4852680.896, -314131.986, 0.01)] // Madrid, west of Greenwich
         [InlineData(CoordinateType.ECEF, 52.0, 5.0, 3919992.887, 342954.939, 0.01)]
         public void ProjectsAReferencePoint(CoordinateType target, double lat, double lon, double x, double y, double tolerance)
         {
@@ -36,6 +39,16 @@ namespace FieldManager.Tests
 
             Assert.InRange(c.X, x - tolerance, x + tolerance);
             Assert.InRange(c.Y, y - tolerance, y + tolerance);
+        }
+
+        [Fact]
+        public void GaussKruegerTakesTheZoneOfEachPosition()
+        {
+            CoordinateConverter gk = new CoordinateConverter(CoordinateType.DE_GK);
+            Assert.InRange(gk.Convert(At(50.0, 8.0)).X, 3428377.3, 3428381.3);
+            Cartesian munich = gk.Convert(At(48.14, 11.58));   // EPSG:31468, zone 4
+            Assert.InRange(munich.X, 4468848.0, 4468852.0);
+            Assert.InRange(munich.Y, 5333635.5, 5333639.5);
         }
 
         [Fact]
@@ -145,6 +158,21 @@ namespace FieldManager.Tests
             p1.FromDegrees(52, 5, 0);
             p2.FromDegrees(53, 5, 0);
             Assert.Equal(111195, CrsDefs.Distance2D(p1, p2), 0);  // one degree of latitude on a 6371 km sphere
+
+            // near an inner corner the nearer of the two legs counts
+            Cartesian[] corner = { new Cartesian(0, 0), new Cartesian(10, 0), new Cartesian(10, 10) };
+            Assert.Equal(0.5, CrsDefs.DistanceToPolyline(new Cartesian(9, 0.5), corner), 9);
+            Assert.Equal(-0.5, CrsDefs.SignedDistanceToPolyline(corner, new Cartesian(9, 0.5)), 9);
+        }
+
+        [Fact]
+        public void TranslateLineAndExpandContourThroughACollinearPoint()
+        {
+            Cartesian[] line = { new Cartesian(0, 0), new Cartesian(50, 0), new Cartesian(100, 0) };
+            Assert.Equal(new[] { 0.0, -5, 50, -5, 100, -5 }, CrsDefs.TranslateLine(line, 5).SelectMany(p => new[] { p.X, p.Y }));
+
+            Cartesian[] square = { new Cartesian(0, 0), new Cartesian(5, 0), new Cartesian(10, 0), new Cartesian(10, 10), new Cartesian(0, 10) };
+            Assert.Equal(new[] { -1.0, -1, 5, -1, 11, -1, 11, 11, -1, 11 }, CrsDefs.ExpandContour(square, 1).SelectMany(p => new[] { p.X, p.Y }));
         }
     }
 

@@ -433,8 +433,8 @@ namespace Mivatix.Crs
         {
             Cartesian output = new Cartesian();
 
-            double Lat = input.Latitude * Constants.DEG2RAD;
-            double Lon = input.Longitude * Constants.DEG2RAD;
+            double Lat = input.ToRadians()[0];
+            double Lon = input.ToRadians()[1];
             double H = input.Height;
 
             // Calculate f = 1/f and E² out of 1/f 
@@ -838,9 +838,8 @@ namespace Mivatix.Crs
             double d_Hochwert;
 
             Geodetic Potsdam = gPotsdam;
-            int zone = (int)Math.Floor(Potsdam.Longitude);
-            if (iGKZone == 0)
-                iGKZone = 1 + (zone - zone % 3) / 3;
+            int zone = (int)Math.Floor(Potsdam.Longitude + 1.5);   // a zone reaches 1.5 degrees either side of its central meridian
+            iGKZone = (zone - zone % 3) / 3;
 
             // true origin longitude of the zone
             d_ms_CENTRAL_MERID = iGKZone * 3;
@@ -937,6 +936,9 @@ namespace Mivatix.Crs
             d_ms_PHI = gWGS84.Latitude * Constants.DEG2RAD;
             d_ms_LAMBDA = gWGS84.Longitude * Constants.DEG2RAD;
 
+            if (gWGS84.LatitudeHemisphere == 'S')
+                d_ms_PHI = -d_ms_PHI;
+
             if (gWGS84.LongitudeHemisphere == 'W')
             {
                 d_ms_LAMBDA = -d_ms_LAMBDA;
@@ -981,7 +983,7 @@ namespace Mivatix.Crs
 
             // Compute the northing
             d_ms_Quarter_M = d_ms_Quarter_M * d_ms_M * Math.Tan(d_ms_PHI) + (d_ms_D - 0);
-            d_Hochwert = 0 + d_ms_LSCALE * (d_ms_Quarter_M - 0);
+            d_Hochwert = (d_ms_PHI < 0 ? 10000000 : 0) + d_ms_LSCALE * (d_ms_Quarter_M - 0);   // false northing south of the equator
 
             return new Cartesian()
             {

@@ -111,7 +111,7 @@ namespace Mivatix.Crs
         /// <param name="p2">Second coordinate of the first line.</param>
         /// <param name="q1">First coordinate of the second line.</param>
         /// <param name="q2">Second coordinate of the second line.</param>
-        /// <returns>the coordinate at which the lines intersect.</returns>
+        /// <returns>the coordinate at which the lines intersect; for two lines on one line, the second coordinate of the first.</returns>
         public static Cartesian Intersection2D(Cartesian p1, Cartesian p2, Cartesian q1, Cartesian q2)
         {
             Cartesian[] line1 = { p1, p2 };
@@ -119,6 +119,7 @@ namespace Mivatix.Crs
 
             double[] intersectionTerms = CrsDefs.IntersectionTerms(line1, line2);
 
+            if (intersectionTerms[2] == 0.0 && intersectionTerms[0] == 0.0) return p2;
             if (intersectionTerms[2] == 0.0) throw new Exception("Failed to calculate intersection of parallel lines.");
 
             return CrsDefs.IntersectionCoord(intersectionTerms, p1);
@@ -747,8 +748,9 @@ namespace Mivatix.Crs
                 double proj2 = CrsDefs.PointToLineProjection(line[nearPtIndex - 1], line[nearPtIndex], pt);
                 if (proj1 >= 0 && proj1 <= 1)
                 {
-                    // projection point lies between nearPt and following pt
-                    return CrsDefs.DistanceToLineSegment(pt, line[nearPtIndex], line[nearPtIndex + 1]);
+                    // projection point lies between nearPt and following pt; near a corner the previous segment may be nearer
+                    return Math.Min(CrsDefs.DistanceToLineSegment(pt, line[nearPtIndex], line[nearPtIndex + 1]),
+                        CrsDefs.DistanceToLineSegment(pt, line[nearPtIndex - 1], line[nearPtIndex]));
                 }
                 else if (proj2 >= 0 && proj2 <= 1)
                 {
@@ -807,9 +809,10 @@ namespace Mivatix.Crs
             {
                 double proj1 = CrsDefs.PointToLineProjection(line[nearPtIndex], line[nearPtIndex + 1], pos);
                 double proj2 = CrsDefs.PointToLineProjection(line[nearPtIndex - 1], line[nearPtIndex], pos);
-                if (proj1 >= 0 && proj1 <= 1)
+                if (proj1 >= 0 && proj1 <= 1 && (proj2 < 0 || proj2 > 1 ||
+                    Math.Abs(CrsDefs.SignedDistanceToLineSegment(pos, line[nearPtIndex], line[nearPtIndex + 1])) <= Math.Abs(CrsDefs.SignedDistanceToLineSegment(pos, line[nearPtIndex - 1], line[nearPtIndex]))))
                 {
-                    // projection point lies between nearPt and following pt
+                    // projection point lies between nearPt and following pt, and not nearer to the previous segment
                     return CrsDefs.SignedDistanceToLineSegment(pos, line[nearPtIndex], line[nearPtIndex + 1]);
                 }
                 else if (proj2 >= 0 && proj2 <= 1)
@@ -1043,7 +1046,7 @@ namespace Mivatix.Crs
         /// Simplify a series of geodetic coordinates, using the Douglas-Peucker algorithm.
         /// </summary>
         /// <param name="coords">Original coordinates.</param>
-        /// <param name="tolerance">Precision limit in meters.</param>
+        /// <param name="tolerance">Precision limit in degrees.</param>
         /// <returns>Simplified coordinates.</returns>
         public static Geodetic[] DouglasPeuckerReduction(Geodetic[] coords,
             double tolerance)
