@@ -126,6 +126,25 @@ namespace FieldManager.Tests
         }
 
         [Fact]
+        public void PolygonZRecordRoundTripsWithItsHeights()
+        {
+            PolygonZ ring = new PolygonZ()
+            {
+                Box = new[] { 0.0, 0, 10, 10 }, NumParts = 1, NumPoints = 4, Parts = new[] { 0 },
+                Points = new[] { new PointZ(0, 0, 1, 0), new PointZ(0, 10, 2, 0), new PointZ(10, 10, 3, 0), new PointZ(0, 0, 1, 0) }
+            };
+            byte[] record = ring.Write();
+
+            Assert.Equal((int)ShapeType.PolygonZ, BitConverter.ToInt32(record, 0));
+            // the X/Y points, then the Z range and the Z values
+            Assert.Equal(new[] { 1.0, 3.0, 2.0 }, new[] { 112, 120, 136 }.Select(i => BitConverter.ToDouble(record, i)));
+            PolygonZ read = new PolygonZ();
+            read.Read(record);
+            Assert.Equal(ring.Points, read.Points);
+            Assert.True(read.IsClockwise);
+        }
+
+        [Fact]
         public void TruncatedFileKeepsTheWholeRecordsBeforeTheCut()
         {
             ShapeFile shp = new ShapeFile();
@@ -162,9 +181,11 @@ namespace FieldManager.Tests
         [Fact]
         public void WindingOfARing()
         {
-            // IsClockwise counts turns with the Y axis pointing down, as on screen
-            Assert.True(Ring(0, 0, 10, 0, 10, 10, 0, 10, 0, 0).IsClockwise);
-            Assert.False(Ring(0, 0, 0, 10, 10, 10, 10, 0, 0, 0).IsClockwise);
+            // with the Y axis up, as on a map
+            Assert.False(Ring(0, 0, 10, 0, 10, 10, 0, 10, 0, 0).IsClockwise);
+            Assert.True(Ring(0, 0, 0, 10, 10, 10, 10, 0, 0, 0).IsClockwise);
+            // counter-clockwise, with more concave corners than convex ones
+            Assert.False(Ring(0, 0, 10, 0, 10, 10, 9.5, 7, 8, 4, 6, 2, 3, 0.6, 0, 0).IsClockwise);
         }
 
         [Fact]

@@ -86,7 +86,7 @@ namespace Mivatix.Shp
             {
                 int i;
                 Point P0, P1, P2;
-                int nPos = 0;
+                double nPos = 0;
                 for (i = 0; i < NumPoints; i++)
                 {
                     int pi = (i + 1) % NumPoints;
@@ -94,14 +94,10 @@ namespace Mivatix.Shp
                     P0 = Points[i];
                     P1 = Points[pi];
                     P2 = Points[pi2];
-                    // Calculate cross-product
-                    double c = (P1.X - P0.X) * (P2.Y - P1.Y) - (P1.Y - P0.Y) * (P2.X - P1.X);
-                    if (c > 0)
-                        nPos++;
-                    else
-                        nPos--;
+                    // Sum twice the signed area (shoelace): negative for a clockwise ring with the Y axis up
+                    nPos += P0.X * P1.Y - P1.X * P0.Y;
                 }
-                return (nPos >= 0);
+                return (nPos < 0);
             }
         }
 

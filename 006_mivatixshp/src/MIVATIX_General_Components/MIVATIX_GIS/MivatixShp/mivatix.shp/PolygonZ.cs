@@ -22,7 +22,7 @@ namespace Mivatix.Shp
             NumParts = BitConverter.ToInt32(data, 36);
             NumPoints = BitConverter.ToInt32(data, 40);
             if (NumParts < 0 || NumPoints < 0 ||
-                44L + 4L * NumParts + 16L * NumPoints > data.Length)
+                60L + 4L * NumParts + 24L * NumPoints > data.Length)
                 throw new ArgumentException("Polygon record counts exceed the record length.", "data");
             Parts = new int[NumParts];
             Points = new PointZ[NumPoints];
@@ -39,6 +39,8 @@ namespace Mivatix.Shp
             {
                 Array.Copy(data, 44 + 4 * NumParts + 16 * i, buffer, 0, 16);
                 Points[i].Read(buffer);
+                // the Z values follow the X/Y points and the Z range
+                Points[i].Z = BitConverter.ToDouble(data, 60 + 4 * NumParts + 16 * NumPoints + 8 * i);
             }
 
         }
@@ -46,10 +48,10 @@ namespace Mivatix.Shp
         public byte[] Write()
         {
             int i;
-            int nSize = (44 + 4 * NumParts + 24 * NumPoints);
+            int nSize = (60 + 4 * NumParts + 24 * NumPoints);
             byte[] buffer = new byte[nSize];
 
-            Array.Copy(BitConverter.GetBytes((int)ShapeType.Polygon), 0, buffer, 0, 4);
+            Array.Copy(BitConverter.GetBytes((int)ShapeType.PolygonZ), 0, buffer, 0, 4);
             Array.Copy(BitConverter.GetBytes(Box[0]), 0, buffer, 4, 8);
             Array.Copy(BitConverter.GetBytes(Box[1]), 0, buffer, 12, 8);
             Array.Copy(BitConverter.GetBytes(Box[2]), 0, buffer, 20, 8);
@@ -63,12 +65,18 @@ namespace Mivatix.Shp
             }
 
             int offset = 44 + 4 * NumParts;//position of points data
+            int zOffset = offset + 16 * NumPoints;//position of the Z range, then the Z values
+            double zMin = 0, zMax = 0;
             for (i = 0; i < NumPoints; i++)
             {
-                Array.Copy(BitConverter.GetBytes(Points[i].X), 0, buffer, (int)(offset + 3 * (8 * i)), 8);
-                Array.Copy(BitConverter.GetBytes(Points[i].Y), 0, buffer, (int)(offset + 3 * (8 * i) + 8), 8);
-                Array.Copy(BitConverter.GetBytes(Points[i].Z), 0, buffer, (int)(offset + 3 * (8 * i) + 16), 8);
+                Array.Copy(BitConverter.GetBytes(Points[i].X), 0, buffer, (int)(offset + 2 * (8 * i)), 8);
+                Array.Copy(BitConverter.GetBytes(Points[i].Y), 0, buffer, (int)(offset + 2 * (8 * i) + 8), 8);
+                Array.Copy(BitConverter.GetBytes(Points[i].Z), 0, buffer, (int)(zOffset + 16 + 8 * i), 8);
+                if (i == 0 || Points[i].Z < zMin) zMin = Points[i].Z;
+                if (i == 0 || Points[i].Z > zMax) zMax = Points[i].Z;
             }
+            Array.Copy(BitConverter.GetBytes(zMin), 0, buffer, zOffset, 8);
+            Array.Copy(BitConverter.GetBytes(zMax), 0, buffer, zOffset + 8, 8);
 
             return buffer;
         }
@@ -79,7 +87,7 @@ namespace Mivatix.Shp
             {
                 int i;
                 PointZ P0, P1, P2;
-                int nPos = 0;
+                double nPos = 0;
                 for (i = 0; i < NumPoints; i++)
                 {
                     int pi = (i + 1) % NumPoints;
@@ -87,14 +95,10 @@ namespace Mivatix.Shp
                     P0 = Points[i];
                     P1 = Points[pi];
                     P2 = Points[pi2];
-                    // Calculate cross-product
-                    double c = (P1.X - P0.X) * (P2.Y - P1.Y) - (P1.Y - P0.Y) * (P2.X - P1.X);
-                    if (c > 0)
-                        nPos++;
-                    else
-                        nPos--;
+                    // Sum twice the signed area (shoelace): negative for a clockwise ring with the Y axis up
+                    nPos += P0.X * P1.Y - P1.X * P0.Y;
                 }
-                return (nPos >= 0);
+                return (nPos < 0);
             }
         }
 
