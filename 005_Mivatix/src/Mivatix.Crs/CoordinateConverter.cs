@@ -433,8 +433,9 @@ namespace Mivatix.Crs
         {
             Cartesian output = new Cartesian();
 
-            double Lat = input.ToRadians()[0];
-            double Lon = input.ToRadians()[1];
+            double[] rads = input.ToRadians();
+            double Lat = rads[0];
+            double Lon = rads[1];
             double H = input.Height;
 
             // Calculate f = 1/f and E² out of 1/f 

@@ -86,15 +86,13 @@ namespace Mivatix.Shp
             get
             {
                 int i;
-                PointZ P0, P1, P2;
+                PointZ P0, P1;
                 double nPos = 0;
                 for (i = 0; i < NumPoints; i++)
                 {
                     int pi = (i + 1) % NumPoints;
-                    int pi2 = (i + 2) % NumPoints;
                     P0 = Points[i];
                     P1 = Points[pi];
-                    P2 = Points[pi2];
                     // Sum twice the signed area (shoelace): negative for a clockwise ring with the Y axis up
                     nPos += P0.X * P1.Y - P1.X * P0.Y;
                 }
