@@ -7,7 +7,7 @@ const fs = require('fs');
 const path = require('path');
 const vm = require('vm');
 
-const script = fs.readFileSync(path.join(__dirname, '..', '..', '002_FieldManager', 'src', 'Field_Manager', 'Map', 'map.js'), 'utf8');
+const script = fs.readFileSync(path.join(__dirname, '..', '..', 'Mivatix.FM', 'Map', 'map.js'), 'utf8');
 
 function loadPage(search) {
   const elements = {};
