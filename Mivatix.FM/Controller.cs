@@ -49,8 +49,8 @@ namespace Mivatix.FM
         #endregion
 
         #region Fields
-        private static int sfi = -1; //SelectedField
-        private static int sti = -1; //SelectedTask
+        private static int selectedFieldIndex = -1;
+        private static int selectedTaskIndex = -1;
         public static string MyFolder = @"c:\ObroRix\";
         public static Controller.CoverageDataTypes drawItem = Controller.CoverageDataTypes.Height;
         public static MapType activeMapType = MapType.PictureMap;
@@ -123,7 +123,7 @@ namespace Mivatix.FM
                 double i = valScaled / offset;
                 int ti = (int)Math.Truncate(i);
                 double k = valScaled - (ti * offset);
-                double factoraro = k / offset;
+                double factor = k / offset;
                 ti = Math.Max(1, ti + 1);
                 int ti2 = Math.Min(ti + 1, ColorLegend.Length);
                 Color color1 = ColorLegend[ti - 1];
@@ -131,9 +131,9 @@ namespace Mivatix.FM
                 int deltaR = color2.R - color1.R;
                 int deltaG = color2.G - color1.G;
                 int deltaB = color2.B - color1.B;
-                double valR = color1.R + (deltaR * factoraro);
-                double valG = color1.G + (deltaG * factoraro);
-                double valB = color1.B + (deltaB * factoraro);
+                double valR = color1.R + (deltaR * factor);
+                double valG = color1.G + (deltaG * factor);
+                double valB = color1.B + (deltaB * factor);
                 Color c = ColorLegend[0];
                 try
                 {
@@ -150,24 +150,24 @@ namespace Mivatix.FM
         {
             set
             {
-                sfi = value;
+                selectedFieldIndex = value;
                 LoadReferenceLines();
                 MyMap.HeightMap = new List<MapDrawing.Point3D>();
                 DisplayReferenceLinesInMap();
                 DisplayPOIInMap();
             }
-            get { return sfi; }
+            get { return selectedFieldIndex; }
         }
 
         public static int SelectedTaskIndex 
         {
             set
             {
-                sti = value;
+                selectedTaskIndex = value;
                 LoadTaskData();
                 DisplayTaskInMap(SelectedField.Name, SelectedTask, SelectedField.ReferencePoint);
             }
-            get { return sti; }
+            get { return selectedTaskIndex; }
         }
 
         public static FieldInfo SelectedField
@@ -270,7 +270,7 @@ namespace Mivatix.FM
         #endregion
 
         /// <summary>
-        /// this functions loads the file containtng the reference points and calculates the tangent plane needed to convert from LLA/XYZ
+        /// this functions loads the file containing the reference points and calculates the tangent plane needed to convert from LLA/XYZ
         /// </summary>
         private static void LoadReferenceLines()
         {
@@ -369,11 +369,11 @@ namespace Mivatix.FM
             }
             else
             {
-                CoverageInfo tcoverageInfo = SelectedField.coverageInfo;
-                string fileNameXml = Path.Combine(folder, tcoverageInfo.Name + ".xml");
-                string fileNameShp = Path.Combine(folder, tcoverageInfo.Name + ".shp");
-                string fileNameShx = Path.Combine(folder, tcoverageInfo.Name + ".shx");
-                string fileNameDbf = Path.Combine(folder, tcoverageInfo.Name + ".dbf");
+                CoverageInfo coverageInfo = SelectedField.coverageInfo;
+                string fileNameXml = Path.Combine(folder, coverageInfo.Name + ".xml");
+                string fileNameShp = Path.Combine(folder, coverageInfo.Name + ".shp");
+                string fileNameShx = Path.Combine(folder, coverageInfo.Name + ".shx");
+                string fileNameDbf = Path.Combine(folder, coverageInfo.Name + ".dbf");
 
                 if (!File.Exists(fileNameXml) || !File.Exists(fileNameShp) || !File.Exists(fileNameShx) || !File.Exists(fileNameDbf))
                 {
@@ -428,11 +428,11 @@ namespace Mivatix.FM
             CultureInfo provider = CultureInfo.InvariantCulture;
             for (int i = 0; i < sf.PointMs.Count; i++)
             {
-                PointM myM = sf.PointMs[i];
+                PointM pointM = sf.PointMs[i];
                 DbaseFile.Record rec = df.Records[i];
                 PartCoverageSample part = new PartCoverageSample();
 
-                part.LLA.FromRadians(new double[] { myM.Y * (Math.PI / 180), myM.X * (Math.PI / 180), myM.M });
+                part.LLA.FromRadians(new double[] { pointM.Y * (Math.PI / 180), pointM.X * (Math.PI / 180), pointM.M });
 
                 int start = 1;
                 for (int j = 0; j < df.FieldCount; j++)
@@ -495,9 +495,9 @@ namespace Mivatix.FM
 
         private static bool loadCoverageXml(string folder)
         {
-            CoverageInfo cof = SelectedField.coverageInfo;
+            CoverageInfo cov = SelectedField.coverageInfo;
 
-            string fileName = Path.Combine(folder, cof.Name + ".xml");
+            string fileName = Path.Combine(folder, cov.Name + ".xml");
             if (!File.Exists(fileName))
                 return false;
 
@@ -512,7 +512,7 @@ namespace Mivatix.FM
             }
 
             XmlElement ndRoot = (XmlElement)doc.SelectSingleNode("cov");
-            cof.PartCoverage = new PartCoverageInfo();
+            cov.PartCoverage = new PartCoverageInfo();
 
             return true;
         }
@@ -523,16 +523,16 @@ namespace Mivatix.FM
             crs.UpdateTangentPlane(SelectedField.ReferencePoint);
             for (int j = 0; j < SelectedField.coverageInfo.PartCoverage.TravelledPath.Count; j++)
             {
-                PartCoverageSample itt = SelectedField.coverageInfo.PartCoverage.TravelledPath[j];
-                itt.XYZ = crs.Convert(itt.LLA);
-                SelectedField.coverageInfo.PartCoverage.TravelledPath[j] = itt;
+                PartCoverageSample sample = SelectedField.coverageInfo.PartCoverage.TravelledPath[j];
+                sample.XYZ = crs.Convert(sample.LLA);
+                SelectedField.coverageInfo.PartCoverage.TravelledPath[j] = sample;
             }
         }
 
         /// <summary>
         /// Delete a task from the field.kml file.
         /// </summary>
-        /// <param name="kmlFile">the kml to seach in form.</param>
+        /// <param name="kmlFile">the kml to search in.</param>
         /// <param name="taskId">the id of the task to delete.</param>
         public static void DeleteTaskFromField(string kmlFile, string taskId)
         {
@@ -563,7 +563,7 @@ namespace Mivatix.FM
         /// <summary>
         /// Delete a taskdata files with specific Id and DateTime Created from disk.
         /// </summary>
-        /// <param name="taskId">the idof the task to delete.</param>
+        /// <param name="taskId">the id of the task to delete.</param>
         /// <param name="year">the year the task was created.</param>
         public static void DeleteTaskData(string year, string taskId)
         {
@@ -687,7 +687,7 @@ namespace Mivatix.FM
                 }
             }
 
-            //Create the part fields stucture
+            //Create the part fields structure
             XmlNodeList nodeList = doc.SelectNodes(@"//PartField");
             if (nodeList != null)
             {
@@ -744,11 +744,11 @@ namespace Mivatix.FM
             CultureInfo provider = CultureInfo.InvariantCulture;
             for (int i = 0; i < sf.PointMs.Count; i++)
             {
-                PointM myM = sf.PointMs[i];
+                PointM pointM = sf.PointMs[i];
                 DbaseFile.Record rec = df.Records[i];
                 PartFieldSample part = new PartFieldSample();
 
-                part.LLA.FromRadians(new double[] { myM.Y * (Math.PI / 180), myM.X * (Math.PI / 180), myM.M });
+                part.LLA.FromRadians(new double[] { pointM.Y * (Math.PI / 180), pointM.X * (Math.PI / 180), pointM.M });
 
                 int start = 1;
                 for (int j = 0; j < df.FieldCount; j++)
@@ -862,10 +862,10 @@ namespace Mivatix.FM
                 Cartesian[] travelled = new Cartesian[SelectedTask.PartFields[i].TravelledPath.Count];
                 for (int j = 0; j < SelectedTask.PartFields[i].TravelledPath.Count; j++)
                 {
-                    PartFieldSample itt = SelectedTask.PartFields[i].TravelledPath[j];
-                    itt.XYZ = crs.Convert(itt.LLA);
-                    SelectedTask.PartFields[i].TravelledPath[j] = itt;
-                    travelled[j] = itt.XYZ;
+                    PartFieldSample sample = SelectedTask.PartFields[i].TravelledPath[j];
+                    sample.XYZ = crs.Convert(sample.LLA);
+                    SelectedTask.PartFields[i].TravelledPath[j] = sample;
+                    travelled[j] = sample.XYZ;
                 }
                 PartFieldInfo part = tsk.PartFields[i];
                 part.Area = (float)(CrsDefs.LineLength(travelled) * WorkWidth);
@@ -945,7 +945,7 @@ namespace Mivatix.FM
 
                     if (distance > MySettings.Measurement.MinimumDistanceLineLabel)
                     {
-                        referenceLine.Label = string.Format("{0:F3}°\r\n{1:F2}m", heading * 57.29577951308232, distance);
+                        referenceLine.Label = string.Format("{0:F3}°\r\n{1:F2}m", heading * Constants.RAD2DEG, distance);
                     }
                 }
                 MyMap.ReferenceLines.Add(referenceLine);
@@ -1033,16 +1033,16 @@ namespace Mivatix.FM
             StringBuilder builder = new StringBuilder();
             builder.Append(SelectedField.ReferencePoint.ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US")) + "," + SelectedField.ReferencePoint.ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US")));
 
-            StringBuilder boundBuIlder = new StringBuilder();     
+            StringBuilder boundaryBuilder = new StringBuilder();     
             for (int j = 0; j < SelectedField.ReferenceLinesXYZ.Count; j++)
             {
                 for (int i1 = 0; i1 < SelectedField.ReferenceLinesXYZ[j].Length; i1++)
                 {
-                    boundBuIlder.AppendFormat("{0},{1},", SelectedField.ReferenceLinesLLA[j][i1].ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US")), SelectedField.ReferenceLinesLLA[j][i1].ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US")));
+                    boundaryBuilder.AppendFormat("{0},{1},", SelectedField.ReferenceLinesLLA[j][i1].ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US")), SelectedField.ReferenceLinesLLA[j][i1].ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US")));
                 }
             }
 
-            browser.Document.InvokeScript("drawField", new object[] { builder.ToString(), boundBuIlder.ToString() });
+            browser.Document.InvokeScript("drawField", new object[] { builder.ToString(), boundaryBuilder.ToString() });
 
             //show pois
             string result = "";
@@ -1069,7 +1069,7 @@ namespace Mivatix.FM
             List<Color> polyColors = new List<Color>();
             StringBuilder builder = new StringBuilder();
 
-            int int_num = 1;
+            int partNumber = 1;
 
             //polygons
             if (SelectedTask.PartFields != null)
@@ -1135,15 +1135,15 @@ namespace Mivatix.FM
                     lines.Add(points);
                     points = new List<Geodetic>();
 
-                    polyColors.Add(ColorTable[int_num % ColorTable.Length]);
+                    polyColors.Add(ColorTable[partNumber % ColorTable.Length]);
 
                     builder.Append(info.TravelledPath[0].LLA.ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US")));
                     builder.Append(";");
                     builder.Append(info.TravelledPath[0].LLA.ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US")));
                     builder.Append(";");
-                    builder.Append(int_num);
+                    builder.Append(partNumber);
                     builder.Append("|");
-                    int_num++;
+                    partNumber++;
                 }
 
                 //points
@@ -1284,7 +1284,7 @@ namespace Mivatix.FM
                 }
 
 
-                Color line_color = Color.Red;
+                Color lineColor = Color.Red;
 
                 List<List<Geodetic>> lines = new List<List<Geodetic>>();
                 List<Geodetic> points = new List<Geodetic>();
@@ -1300,72 +1300,72 @@ namespace Mivatix.FM
 
                             if (minValues.LLA.Height < 0)
                             {
-                                line_color = getColorForValue((pci.TravelledPath[i].LLA.Height + (minValues.LLA.Height*-1)) * sfValues.LLA.Height, 0, 512);
+                                lineColor = getColorForValue((pci.TravelledPath[i].LLA.Height + (minValues.LLA.Height*-1)) * sfValues.LLA.Height, 0, 512);
                             }
                             else
                             {
-                                line_color = getColorForValue((pci.TravelledPath[i].LLA.Height - minValues.LLA.Height) * sfValues.LLA.Height, 0, 512);
+                                lineColor = getColorForValue((pci.TravelledPath[i].LLA.Height - minValues.LLA.Height) * sfValues.LLA.Height, 0, 512);
                             }
                         }
 
                         if (drawItem == CoverageDataTypes.Speed)
                         {
-                            line_color = getColorForValue((pci.TravelledPath[i].Speed - minValues.Speed) * sfValues.Speed, 0, maxValues.Speed);
+                            lineColor = getColorForValue((pci.TravelledPath[i].Speed - minValues.Speed) * sfValues.Speed, 0, maxValues.Speed);
                         }
                         if (drawItem == CoverageDataTypes.Temperature)
                         {
-                            line_color = getColorForValue((pci.TravelledPath[i].Temperature - minValues.Temperature) * sfValues.Temperature, 0, 50);
+                            lineColor = getColorForValue((pci.TravelledPath[i].Temperature - minValues.Temperature) * sfValues.Temperature, 0, 50);
                         }
                         if (drawItem == CoverageDataTypes.Humidity)
                         {
-                            line_color = getColorForValue((pci.TravelledPath[i].Humidity - minValues.Humidity) * sfValues.Humidity, 0, 100);
+                            lineColor = getColorForValue((pci.TravelledPath[i].Humidity - minValues.Humidity) * sfValues.Humidity, 0, 100);
                         }
                         if (drawItem == CoverageDataTypes.Direction)
                         {
                             if (pci.TravelledPath[i].Direction == 2)
                             {
-                                line_color = MyColorForward;
+                                lineColor = MyColorForward;
                             }
                             if (pci.TravelledPath[i].Direction == 1)
                             {
-                                line_color = MyColorReverse;
+                                lineColor = MyColorReverse;
                             }
                         }
                         if (drawItem == CoverageDataTypes.NrSat)
                         {
-                            line_color = getColorForValue(pci.TravelledPath[i].NrSV, 0, maxValues.NrSV);
+                            lineColor = getColorForValue(pci.TravelledPath[i].NrSV, 0, maxValues.NrSV);
                         }
                         if (drawItem == CoverageDataTypes.DiffAge)
                         {
-                            line_color = getColorForValue(pci.TravelledPath[i].DiffAge * 100, 0, maxValues.DiffAge * 100);
+                            lineColor = getColorForValue(pci.TravelledPath[i].DiffAge * 100, 0, maxValues.DiffAge * 100);
                         }
                         if (drawItem == CoverageDataTypes.AtoB)
                         {
                             if (pci.TravelledPath[i].AtoB == 0)
                             {
-                                line_color = MyColorToA;
+                                lineColor = MyColorToA;
                             }
                             if (pci.TravelledPath[i].AtoB == 1)
                             {
-                                line_color = MyColorToB;
+                                lineColor = MyColorToB;
                             }
                         }
                         if (drawItem == CoverageDataTypes.GPSMode)
                         {
                             if (pci.TravelledPath[i].GpsMode == 0)
-                                line_color = Color.Black;
+                                lineColor = Color.Black;
                             if(pci.TravelledPath[i].GpsMode == 1)
-                                line_color = Color.FromArgb(255, 0, 0);
+                                lineColor = Color.FromArgb(255, 0, 0);
                             if (pci.TravelledPath[i].GpsMode == 2)
-                                line_color = Color.FromArgb(0, 112, 192);
+                                lineColor = Color.FromArgb(0, 112, 192);
                             if (pci.TravelledPath[i].GpsMode == 3)
-                                line_color = Color.FromArgb(255, 255, 0);
+                                lineColor = Color.FromArgb(255, 255, 0);
                             if (pci.TravelledPath[i].GpsMode == 4)
-                                line_color = Color.FromArgb(0, 255, 0);
+                                lineColor = Color.FromArgb(0, 255, 0);
                             if (pci.TravelledPath[i].GpsMode == 5)
-                                line_color = Color.FromArgb(0, 176, 240);
+                                lineColor = Color.FromArgb(0, 176, 240);
                             if (pci.TravelledPath[i].GpsMode == 6)
-                                line_color = Color.FromArgb(255, 192, 0);
+                                lineColor = Color.FromArgb(255, 192, 0);
                         }
 
                         if (FilterOnAutoSteer && (pci.TravelledPath[i].TimeStamp >= dateTimeStart && pci.TravelledPath[i].TimeStamp <= dateTimeEnd))
@@ -1375,12 +1375,12 @@ namespace Mivatix.FM
                                 if (!previousSteerModeOn)
                                 {
                                     points = new List<Geodetic>();
-                                        colors.Add(line_color);
+                                        colors.Add(lineColor);
                                     points.Add(pci.TravelledPath[i].LLA);
                                 }
                                 else
                                 {
-                                    if (line_color == colors[colors.Count - 1])
+                                    if (lineColor == colors[colors.Count - 1])
                                     {
                                         points.Add(pci.TravelledPath[i].LLA);
                                     }
@@ -1389,7 +1389,7 @@ namespace Mivatix.FM
                                         points.Add(pci.TravelledPath[i].LLA);
                                         lines.Add(points);
                                         points = new List<Geodetic>();
-                                        colors.Add(line_color);
+                                        colors.Add(lineColor);
                                         points.Add(pci.TravelledPath[i].LLA);
                                     }
                                 }
@@ -1412,12 +1412,12 @@ namespace Mivatix.FM
                                 if (!previousSteerModeOn)
                                 {
                                     points = new List<Geodetic>();
-                                        colors.Add(line_color);
+                                        colors.Add(lineColor);
                                     points.Add(pci.TravelledPath[i].LLA);
                                 }
                                 else
                                 {
-                                    if (line_color == colors[colors.Count - 1])
+                                    if (lineColor == colors[colors.Count - 1])
                                     {
                                         points.Add(pci.TravelledPath[i].LLA);
                                     }
@@ -1426,7 +1426,7 @@ namespace Mivatix.FM
                                         points.Add(pci.TravelledPath[i].LLA);
                                         lines.Add(points);
                                         points = new List<Geodetic>();
-                                        colors.Add(line_color);
+                                        colors.Add(lineColor);
                                         points.Add(pci.TravelledPath[i].LLA);
                                     }
                                 }
@@ -1448,7 +1448,7 @@ namespace Mivatix.FM
                             {
                                 if (previousSteerModeOn)
                                 {
-                                    if (line_color == colors[colors.Count - 1])
+                                    if (lineColor == colors[colors.Count - 1])
                                     {
                                         points.Add(pci.TravelledPath[i].LLA);
                                     }
@@ -1457,7 +1457,7 @@ namespace Mivatix.FM
                                         points.Add(pci.TravelledPath[i].LLA);
                                         lines.Add(points);
                                         points = new List<Geodetic>();
-                                        colors.Add(line_color);
+                                        colors.Add(lineColor);
                                         points.Add(pci.TravelledPath[i].LLA);
                                     }
                                 }
@@ -1466,7 +1466,7 @@ namespace Mivatix.FM
                                     if (i == 0)
                                     {
                                         points = new List<Geodetic>();
-                                        colors.Add(line_color);
+                                        colors.Add(lineColor);
                                         points.Add(pci.TravelledPath[i].LLA);
                                     }
                                 }
@@ -1474,11 +1474,11 @@ namespace Mivatix.FM
                             }
                         }
                     }
-                    colors.Add(line_color);
+                    colors.Add(lineColor);
                     lines.Add(points);
                 }
 
-                StringBuilder line_builder = new StringBuilder();
+                StringBuilder lineBuilder = new StringBuilder();
                 for (int l = 0; l < lines.Count; l++)
                 {
                     if (lines[l].Count > 1)
@@ -1492,31 +1492,31 @@ namespace Mivatix.FM
                         {
                             poly = lines[l].ToArray();
                         }
-                        line_builder.Append(colors[l].R); line_builder.Append(",");
-                        line_builder.Append(colors[l].G); line_builder.Append(",");
-                        line_builder.Append(colors[l].B); line_builder.Append(";");
+                        lineBuilder.Append(colors[l].R); lineBuilder.Append(",");
+                        lineBuilder.Append(colors[l].G); lineBuilder.Append(",");
+                        lineBuilder.Append(colors[l].B); lineBuilder.Append(";");
 
                         for (int i1 = 0; i1 < poly.Length; i1++)
                         {
                             if (poly[i1].IsValid)
                             {
-                                line_builder.Append(poly[i1].ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US"))); line_builder.Append(",");
-                                line_builder.Append(poly[i1].ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US"))); line_builder.Append(";");
+                                lineBuilder.Append(poly[i1].ToDegrees()[0].ToString(CultureInfo.GetCultureInfo("en-US"))); lineBuilder.Append(",");
+                                lineBuilder.Append(poly[i1].ToDegrees()[1].ToString(CultureInfo.GetCultureInfo("en-US"))); lineBuilder.Append(";");
                             }
                             else
                             {
                                 Console.WriteLine("Found an invalid geodetic.");
                             }      
                         }
-                        line_builder.Remove(line_builder.Length - 1, 1); line_builder.Append("|"); 
+                        lineBuilder.Remove(lineBuilder.Length - 1, 1); lineBuilder.Append("|"); 
                     }
                 }
-                if (line_builder.Length > 10)
+                if (lineBuilder.Length > 10)
                 {
-                    line_builder.Remove(line_builder.Length - 1, 1);
+                    lineBuilder.Remove(lineBuilder.Length - 1, 1);
 
-                    string draw_type = (drawItem == CoverageDataTypes.Lines) ? "drawLines" : "drawPolygon";
-                    browser.Document.InvokeScript(draw_type, new object[] { line_builder.ToString() });
+                    string drawFunction = (drawItem == CoverageDataTypes.Lines) ? "drawLines" : "drawPolygon";
+                    browser.Document.InvokeScript(drawFunction, new object[] { lineBuilder.ToString() });
                 }
             }
         }
@@ -1564,7 +1564,7 @@ namespace Mivatix.FM
                         MyMap.legendValue3 = avgValues.Speed + (1.0f * stdevValues.Speed);
                         MyMap.legendValue4 = avgValues.Speed + (2.0f * stdevValues.Speed);
                         MyMap.legendAddition = "km/h";
-                        MyMap.legendAverage = (float)avgValues.Speed;
+                        MyMap.legendAverage = avgValues.Speed;
                         break;
                     case CoverageDataTypes.Direction:
                         MyMap.legendType = MapDrawing.LegendType.DrivingDirection;
@@ -1594,13 +1594,13 @@ namespace Mivatix.FM
                     case CoverageDataTypes.Temperature:
                         MyMap.legendType = MapDrawing.LegendType.Gradient;
                         diff = (maxValues.Temperature - minValues.Temperature) / 4.0f;
-                        MyMap.legendValue0 = (float)(minValues.Temperature + diff * 0.0f);
-                        MyMap.legendValue1 = (float)(minValues.Temperature + diff * 1.0f);
-                        MyMap.legendValue2 = (float)(minValues.Temperature + diff * 2.0f);
-                        MyMap.legendValue3 = (float)(minValues.Temperature + diff * 3.0f);
-                        MyMap.legendValue4 = (float)(minValues.Temperature + diff * 4.0f);
+                        MyMap.legendValue0 = minValues.Temperature + diff * 0.0f;
+                        MyMap.legendValue1 = minValues.Temperature + diff * 1.0f;
+                        MyMap.legendValue2 = minValues.Temperature + diff * 2.0f;
+                        MyMap.legendValue3 = minValues.Temperature + diff * 3.0f;
+                        MyMap.legendValue4 = minValues.Temperature + diff * 4.0f;
                         MyMap.legendAddition = "°C";
-                        MyMap.legendAverage = (float)avgValues.Temperature;
+                        MyMap.legendAverage = avgValues.Temperature;
                         break;
                     case CoverageDataTypes.Humidity:
                         MyMap.legendType = MapDrawing.LegendType.Gradient;
@@ -1611,7 +1611,7 @@ namespace Mivatix.FM
                         MyMap.legendValue3 = (int)(minValues.Humidity + diff * 3.0f);
                         MyMap.legendValue4 = (int)(minValues.Humidity + diff * 4.0f);
                         MyMap.legendAddition = "%";
-                        MyMap.legendAverage = (float)avgValues.Humidity;
+                        MyMap.legendAverage = avgValues.Humidity;
                         break;
                     case CoverageDataTypes.AtoB:
                         MyMap.legendType = MapDrawing.LegendType.ATOB;
@@ -1667,7 +1667,7 @@ namespace Mivatix.FM
                         }
                         if (drawItem == CoverageDataTypes.DiffAge)
                         {
-                            float legendMin = (float)(Math.Max(0.0f, MyMap.legendValue0 * 100));
+                            float legendMin = Math.Max(0.0f, MyMap.legendValue0 * 100);
                             lineColor = getColorForValue(pci.TravelledPath[i].DiffAge * 100, legendMin,  MyMap.legendValue4 * 100);
                         }
                         if (drawItem == CoverageDataTypes.AtoB)
@@ -1825,8 +1825,8 @@ namespace Mivatix.FM
 
                         for (int i = 0; i < info.TravelledPath.Count; i++)
                         {
-                            PartFieldSample var = info.TravelledPath[i];
-                            cartesians[i] = new Cartesian(var.XYZ.X, var.XYZ.Y, var.XYZ.Z);
+                            PartFieldSample sample = info.TravelledPath[i];
+                            cartesians[i] = new Cartesian(sample.XYZ.X, sample.XYZ.Y, sample.XYZ.Z);
                         }
 
                         if (MySettings.Map.DouglasReduction)
@@ -1868,33 +1868,33 @@ namespace Mivatix.FM
             
             if (MyKmlFields[SelectedFieldIndex].HeightMap.Coordinates == null)
             {
-                FieldInfo tft = MyKmlFields[SelectedFieldIndex];
+                FieldInfo field = MyKmlFields[SelectedFieldIndex];
 
                 XmlDocument doc = new XmlDocument();
-                doc.Load(tft.Path);
+                doc.Load(field.Path);
                 XmlNode ndGrd = doc.SelectSingleNode(@"/kml/Document/Folder[name='heightmap']");
 
                 XmlNode nd = ndGrd.SelectSingleNode("Grid/resolution");
-                tft.HeightMap.GridSize = nd != null ? float.Parse(nd.InnerText, CultureInfo.InvariantCulture) : 5;
+                field.HeightMap.GridSize = nd != null ? float.Parse(nd.InnerText, CultureInfo.InvariantCulture) : 5;
 
-                tft.HeightMap.Coordinates = FromGridString(ndGrd.SelectSingleNode("Grid/xyzCoordinates").InnerText);
+                field.HeightMap.Coordinates = FromGridString(ndGrd.SelectSingleNode("Grid/xyzCoordinates").InnerText);
 
                 double min = 2000000;
                 double max = -2000000;
                 double mean = 0;
-                foreach (Cartesian coord in tft.HeightMap.Coordinates)
+                foreach (Cartesian coord in field.HeightMap.Coordinates)
                 {
                     min = Math.Min(coord.Z, min);
                     max = Math.Max(coord.Z, max);
                     mean += coord.Z;
                 }
-                double meanf = mean / tft.HeightMap.Coordinates.Length;
+                double meanf = mean / field.HeightMap.Coordinates.Length;
 
-                tft.HeightMap.Min = (float)min;
-                tft.HeightMap.Max = (float)max;
-                tft.HeightMap.Mean = (float)meanf;
+                field.HeightMap.Min = (float)min;
+                field.HeightMap.Max = (float)max;
+                field.HeightMap.Mean = (float)meanf;
 
-                MyKmlFields[SelectedFieldIndex] = tft;
+                MyKmlFields[SelectedFieldIndex] = field;
             }
 
             MyMap.HeightMap = new List<MapDrawing.Point3D>();
@@ -1946,15 +1946,15 @@ namespace Mivatix.FM
 
         public static void GetFieldReferencePoint()
         {
-            FieldInfo tft = MyKmlFields[SelectedFieldIndex];
+            FieldInfo field = MyKmlFields[SelectedFieldIndex];
 
             XmlDocument doc = new XmlDocument();
-            doc.Load(tft.Path);
+            doc.Load(field.Path);
             XmlNode ndFld = doc.SelectSingleNode(@"/kml/Document/Folder[name='field']");
             XmlNode ndCon = ndFld.SelectSingleNode(@"Placemark[@id=0]");
-            tft.ReferencePoint = FromTuple(ndCon.SelectSingleNode("Point/coordinates").InnerText);
+            field.ReferencePoint = FromTuple(ndCon.SelectSingleNode("Point/coordinates").InnerText);
 
-            MyKmlFields[SelectedFieldIndex] = tft;
+            MyKmlFields[SelectedFieldIndex] = field;
         }
 
         private static string GetPartFieldDescription(PartFieldInfo partfield, ref string partFieldName)
@@ -2001,7 +2001,7 @@ namespace Mivatix.FM
 
         public static Cartesian FromGridTuple(string point)
         {
-            Cartesian coord = new Cartesian(); ;
+            Cartesian coord = new Cartesian();
             string[] strCoord = point.Split(',');
             coord.X = double.Parse(strCoord[0], CultureInfo.InvariantCulture);
             coord.Y = double.Parse(strCoord[1], CultureInfo.InvariantCulture);
@@ -2083,30 +2083,30 @@ namespace Mivatix.FM
                 for (int j = 0; j < dbf.Fields.Length; j++)
                 {
                     int lengthOfField = dbf.Fields[j].FieldLength;
-                    string field1;
+                    string fieldValue;
                     switch (j)
                     {
                         case 0:
-                            field1 = string.Format("{0:0000}", (i + 1));
-                            field1 = field1.PadRight(lengthOfField, ' ');
+                            fieldValue = string.Format("{0:0000}", (i + 1));
+                            fieldValue = fieldValue.PadRight(lengthOfField, ' ');
                             break;
                         case 1:
-                            field1 = field.ReferenceLinesXYZ[i].Length == 2 ? "AB" : "CURVE";
-                            field1 = field1.PadRight(lengthOfField, ' ');
+                            fieldValue = field.ReferenceLinesXYZ[i].Length == 2 ? "AB" : "CURVE";
+                            fieldValue = fieldValue.PadRight(lengthOfField, ' ');
                             break;
                         case 2:
-                            field1 = string.Format("{0:F3}", GetLineLength(field.ReferenceLinesXYZ[i]));
-                            field1 = field1.PadRight(lengthOfField, ' ');
+                            fieldValue = string.Format("{0:F3}", GetLineLength(field.ReferenceLinesXYZ[i]));
+                            fieldValue = fieldValue.PadRight(lengthOfField, ' ');
                             break;
                         case 3:
-                            field1 = string.Format("{0:F3}", GetLineCourse(field.ReferenceLinesXYZ[i]));
-                            field1 = field1.PadRight(lengthOfField, ' ');
+                            fieldValue = string.Format("{0:F3}", GetLineCourse(field.ReferenceLinesXYZ[i]));
+                            fieldValue = fieldValue.PadRight(lengthOfField, ' ');
                             break;
                         default:
-                            field1 = "";
+                            fieldValue = "";
                             break;
                     }
-                    Array.Copy(enc.GetBytes(field1), 0, rec.RecordData, start, lengthOfField);
+                    Array.Copy(enc.GetBytes(fieldValue), 0, rec.RecordData, start, lengthOfField);
                     start += lengthOfField;
                 }
                 dbf.Records.Add(rec);
@@ -2188,28 +2188,28 @@ namespace Mivatix.FM
             for (int j = 0; j < dbf.Fields.Length; j++)
             {
                 int lengthOfField = dbf.Fields[j].FieldLength;
-                string field1;
+                string fieldValue;
                 switch (j)
                 {
                     case 0:
-                        field1 = "0001";
-                        field1 = field1.PadRight(lengthOfField, ' ');
+                        fieldValue = "0001";
+                        fieldValue = fieldValue.PadRight(lengthOfField, ' ');
                         break;
                     case 1:
-                        field1 = field.Name;
-                        if (field1.Length > 48)
-                            field1 = field1.Substring(0, 48);
-                        field1 = field1.PadRight(lengthOfField, ' ');
+                        fieldValue = field.Name;
+                        if (fieldValue.Length > 48)
+                            fieldValue = fieldValue.Substring(0, 48);
+                        fieldValue = fieldValue.PadRight(lengthOfField, ' ');
                         break;
                     case 2:
-                        field1 = string.Format("{0:F3}", Math.Abs(field.Area / 10000));
-                        field1 = field1.PadRight(lengthOfField, ' ');
+                        fieldValue = string.Format("{0:F3}", Math.Abs(field.Area / 10000));
+                        fieldValue = fieldValue.PadRight(lengthOfField, ' ');
                         break;
                     default:
-                        field1 = "";
+                        fieldValue = "";
                         break;
                 }
-                Array.Copy(enc.GetBytes(field1), 0, rec.RecordData, start, lengthOfField);
+                Array.Copy(enc.GetBytes(fieldValue), 0, rec.RecordData, start, lengthOfField);
                 start += lengthOfField;
             }
             dbf.Records.Add(rec);
@@ -2239,12 +2239,12 @@ namespace Mivatix.FM
             StreamWriter writer = new StreamWriter(stream, Encoding.UTF8);
             writer.AutoFlush = true;
 
-            bool FirstRecord = true;
+            bool firstRecord = true;
             foreach (PartFieldInfo sec in tsk.PartFields)
             {
-                if (FirstRecord)
+                if (firstRecord)
                     writer.WriteLine(BuildCSVHeader(sec));
-                FirstRecord = false;
+                firstRecord = false;
                 if (sec.TravelledPath != null)
                 {
                     foreach (PartFieldSample sample in sec.TravelledPath)
@@ -2356,7 +2356,7 @@ namespace Mivatix.FM
 
         #endregion
 
-        #region Uri
+        #region Resources
 
         public static string GetResourceString(string resourceName)
         {
