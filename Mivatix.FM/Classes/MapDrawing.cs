@@ -193,15 +193,13 @@ namespace Mivatix.FM.Classes
             Pen pen = new Pen(Color.DarkGray);
             SolidBrush br = new SolidBrush(Color.Orange);
 
-            foreach (PointOfInterest poi in POIs)
+            foreach (PointOfInterest p in POIs)
             {
-                PointOfInterest p = poi;
-
                 PointF screenPoint = new PointF();
 
                 screenPoint.X = (float)(mapScale * (p.Point.X + mapOffset.X));
                 screenPoint.Y = (float)(mapScale * (p.Point.Y + mapOffset.Y));
-                screenPoint.Y = (float)DrawingArea.Height - screenPoint.Y;
+                screenPoint.Y = DrawingArea.Height - screenPoint.Y;
 
                 
                 pen.Color = p.Color;
@@ -229,7 +227,7 @@ namespace Mivatix.FM.Classes
                 {
                     points[i].X = (float)(mapScale * (line.Points[i].X + mapOffset.X));
                     points[i].Y = (float)(mapScale * (line.Points[i].Y + mapOffset.Y));
-                    points[i].Y = (float)DrawingArea.Height - points[i].Y;
+                    points[i].Y = DrawingArea.Height - points[i].Y;
                 }
 
                 pen.Color = line.LineColor;
@@ -240,7 +238,7 @@ namespace Mivatix.FM.Classes
                     continue;
 
                 br.Color = line.LineColor;
-                float size = (float)(MarkerSize) * 2;
+                float size = MarkerSize * 2;
 
                 for (int i = 0; i < line.Points.Count; i++)
                 {
@@ -260,10 +258,8 @@ namespace Mivatix.FM.Classes
 
             string label = "";
 
-            foreach (PointOfInterest poi in POIs)
+            foreach (PointOfInterest p in POIs)
             {
-                PointOfInterest p = poi;
-
                 if (string.IsNullOrEmpty(p.Name))
                     continue;
 
@@ -274,7 +270,7 @@ namespace Mivatix.FM.Classes
 
                 screenPoint.X = (float)(mapScale * (screenPoint.X + mapOffset.X));
                 screenPoint.Y = (float)(mapScale * (screenPoint.Y + mapOffset.Y));
-                screenPoint.Y = (float)(DrawingArea.Height - screenPoint.Y);
+                screenPoint.Y = DrawingArea.Height - screenPoint.Y;
 
                 if (label == p.Name)
                     continue;
@@ -317,7 +313,7 @@ namespace Mivatix.FM.Classes
 
                 screenPoint.X = (float)(mapScale * (screenPoint.X + mapOffset.X));
                 screenPoint.Y = (float)(mapScale * (screenPoint.Y + mapOffset.Y));
-                screenPoint.Y = (float)(DrawingArea.Height - screenPoint.Y);
+                screenPoint.Y = DrawingArea.Height - screenPoint.Y;
 
                 if (label == line.Label)
                     continue;
@@ -345,14 +341,14 @@ namespace Mivatix.FM.Classes
                 {
                     points[i].X = (float)(mapScale * (line.Points[i].X + mapOffset.X));
                     points[i].Y = (float)(mapScale * (line.Points[i].Y + mapOffset.Y));
-                    points[i].Y = (float)DrawingArea.Height - points[i].Y;
+                    points[i].Y = DrawingArea.Height - points[i].Y;
                 }
 
                 pen.Color = line.LineColor;
 
                 if (Controller.CoverageDataTypes.Lines == Controller.drawItem)
                 { pen.Width = 1; }
-                else { pen.Width = (float)line.workWidth * (float)mapScale; }
+                else { pen.Width = line.workWidth * (float)mapScale; }
 
                 g.DrawLines(pen, points);
 
@@ -360,7 +356,7 @@ namespace Mivatix.FM.Classes
                     continue;
 
                 br.Color = line.LineColor;
-                float size = (float)(MarkerSize) * 2;
+                float size = MarkerSize * 2;
 
                 for (int i = 0; i < line.Points.Count; i++)
                 {
@@ -394,7 +390,7 @@ namespace Mivatix.FM.Classes
 
                 screenPoint.X = (float)(mapScale * (screenPoint.X + mapOffset.X));
                 screenPoint.Y = (float)(mapScale * (screenPoint.Y + mapOffset.Y));
-                screenPoint.Y = (float)(DrawingArea.Height - screenPoint.Y);
+                screenPoint.Y = DrawingArea.Height - screenPoint.Y;
 
                 if (label == line.Label)
                     continue;
@@ -511,7 +507,7 @@ namespace Mivatix.FM.Classes
 
                 screenPoint.X = (float)(mapScale * (point.X + mapOffset.X));
                 screenPoint.Y = (float)(mapScale * (point.Y + mapOffset.Y));
-                screenPoint.Y = (float)(DrawingArea.Height - screenPoint.Y);
+                screenPoint.Y = DrawingArea.Height - screenPoint.Y;
 
                 if (MarkerSize <= 0)
                     continue;

@@ -14,189 +14,189 @@ namespace Mivatix.FM.Classes
 
         public PartCoverageSample GetMinimums()
         {
-            PartCoverageSample localholder;
-            localholder = this.TravelledPath[0];
+            PartCoverageSample result;
+            result = this.TravelledPath[0];
             for (int i = 1; i < this.TravelledPath.Count; i++)
             {
                                 
                 if (Controller.FilterOnAutoSteer && this.TravelledPath[i].SteerMode==1)
                 {
-                    localholder.Heading = Math.Min(localholder.Heading, this.TravelledPath[i].Heading);
+                    result.Heading = Math.Min(result.Heading, this.TravelledPath[i].Heading);
                     
-                    localholder.Speed = Math.Min(localholder.Speed, this.TravelledPath[i].Speed);
-                    localholder.Temperature = Math.Min(localholder.Temperature, this.TravelledPath[i].Temperature);
-                    localholder.Humidity = Math.Min(localholder.Humidity, this.TravelledPath[i].Humidity);
-                    localholder.LLA.Height = Math.Min(localholder.LLA.Height, this.TravelledPath[i].LLA.Height);
-                    localholder.NrSV = Math.Min(localholder.NrSV, this.TravelledPath[i].NrSV);
-                    localholder.DiffAge = Math.Min(localholder.DiffAge, this.TravelledPath[i].DiffAge);
-                    if (this.TravelledPath[i].TimeStamp < localholder.TimeStamp) localholder.TimeStamp = this.TravelledPath[i].TimeStamp;
+                    result.Speed = Math.Min(result.Speed, this.TravelledPath[i].Speed);
+                    result.Temperature = Math.Min(result.Temperature, this.TravelledPath[i].Temperature);
+                    result.Humidity = Math.Min(result.Humidity, this.TravelledPath[i].Humidity);
+                    result.LLA.Height = Math.Min(result.LLA.Height, this.TravelledPath[i].LLA.Height);
+                    result.NrSV = Math.Min(result.NrSV, this.TravelledPath[i].NrSV);
+                    result.DiffAge = Math.Min(result.DiffAge, this.TravelledPath[i].DiffAge);
+                    if (this.TravelledPath[i].TimeStamp < result.TimeStamp) result.TimeStamp = this.TravelledPath[i].TimeStamp;
                 }
                 else if (!Controller.FilterOnAutoSteer)
                 {
-                    localholder.Heading = Math.Min(localholder.Heading, this.TravelledPath[i].Heading);
-                    localholder.Speed = Math.Min(localholder.Speed, this.TravelledPath[i].Speed);
-                    localholder.Temperature = Math.Min(localholder.Temperature, this.TravelledPath[i].Temperature);
-                    localholder.Humidity = Math.Min(localholder.Humidity, this.TravelledPath[i].Humidity);
-                    localholder.LLA.Height = Math.Min(localholder.LLA.Height, this.TravelledPath[i].LLA.Height);
-                    localholder.NrSV = Math.Min(localholder.NrSV, this.TravelledPath[i].NrSV);
-                    localholder.DiffAge = Math.Min(localholder.DiffAge, this.TravelledPath[i].DiffAge);
-                    if (this.TravelledPath[i].TimeStamp < localholder.TimeStamp) localholder.TimeStamp = this.TravelledPath[i].TimeStamp;
+                    result.Heading = Math.Min(result.Heading, this.TravelledPath[i].Heading);
+                    result.Speed = Math.Min(result.Speed, this.TravelledPath[i].Speed);
+                    result.Temperature = Math.Min(result.Temperature, this.TravelledPath[i].Temperature);
+                    result.Humidity = Math.Min(result.Humidity, this.TravelledPath[i].Humidity);
+                    result.LLA.Height = Math.Min(result.LLA.Height, this.TravelledPath[i].LLA.Height);
+                    result.NrSV = Math.Min(result.NrSV, this.TravelledPath[i].NrSV);
+                    result.DiffAge = Math.Min(result.DiffAge, this.TravelledPath[i].DiffAge);
+                    if (this.TravelledPath[i].TimeStamp < result.TimeStamp) result.TimeStamp = this.TravelledPath[i].TimeStamp;
 
                 }
             }
            
            
-            return localholder;
+            return result;
         }
 
         public PartCoverageSample GetMaximums()
         {
-            PartCoverageSample localholder;
-            localholder = this.TravelledPath[0];
+            PartCoverageSample result;
+            result = this.TravelledPath[0];
             for (int i = 1; i < this.TravelledPath.Count; i++)
             {
                 if (Controller.FilterOnAutoSteer && this.TravelledPath[i].SteerMode == 1)
                 {
-                    localholder.Heading = Math.Max(localholder.Heading, this.TravelledPath[i].Heading);
+                    result.Heading = Math.Max(result.Heading, this.TravelledPath[i].Heading);
                     
-                    localholder.Speed = Math.Max(localholder.Speed, this.TravelledPath[i].Speed);
-                    localholder.Temperature = Math.Max(localholder.Temperature, this.TravelledPath[i].Temperature);
-                    localholder.Humidity = Math.Max(localholder.Humidity, this.TravelledPath[i].Humidity);
-                    localholder.LLA.Height = Math.Max(localholder.LLA.Height, this.TravelledPath[i].LLA.Height);
-                    localholder.NrSV = Math.Max(localholder.NrSV, this.TravelledPath[i].NrSV);
-                    localholder.DiffAge = Math.Max(localholder.DiffAge, this.TravelledPath[i].DiffAge);
-                    if (this.TravelledPath[i].TimeStamp > localholder.TimeStamp) localholder.TimeStamp = this.TravelledPath[i].TimeStamp;
+                    result.Speed = Math.Max(result.Speed, this.TravelledPath[i].Speed);
+                    result.Temperature = Math.Max(result.Temperature, this.TravelledPath[i].Temperature);
+                    result.Humidity = Math.Max(result.Humidity, this.TravelledPath[i].Humidity);
+                    result.LLA.Height = Math.Max(result.LLA.Height, this.TravelledPath[i].LLA.Height);
+                    result.NrSV = Math.Max(result.NrSV, this.TravelledPath[i].NrSV);
+                    result.DiffAge = Math.Max(result.DiffAge, this.TravelledPath[i].DiffAge);
+                    if (this.TravelledPath[i].TimeStamp > result.TimeStamp) result.TimeStamp = this.TravelledPath[i].TimeStamp;
                 }
                 else if (!Controller.FilterOnAutoSteer)
                 {
-                    localholder.Heading = Math.Max(localholder.Heading, this.TravelledPath[i].Heading);
-                    localholder.Speed = Math.Max(localholder.Speed, this.TravelledPath[i].Speed);
-                    localholder.Temperature = Math.Max(localholder.Temperature, this.TravelledPath[i].Temperature);
-                    localholder.Humidity = Math.Max(localholder.Humidity, this.TravelledPath[i].Humidity);
-                    localholder.LLA.Height = Math.Max(localholder.LLA.Height, this.TravelledPath[i].LLA.Height);
-                    localholder.NrSV = Math.Max(localholder.NrSV, this.TravelledPath[i].NrSV);
-                    localholder.DiffAge = Math.Max(localholder.DiffAge, this.TravelledPath[i].DiffAge);
-                    if (this.TravelledPath[i].TimeStamp > localholder.TimeStamp) localholder.TimeStamp = this.TravelledPath[i].TimeStamp;
+                    result.Heading = Math.Max(result.Heading, this.TravelledPath[i].Heading);
+                    result.Speed = Math.Max(result.Speed, this.TravelledPath[i].Speed);
+                    result.Temperature = Math.Max(result.Temperature, this.TravelledPath[i].Temperature);
+                    result.Humidity = Math.Max(result.Humidity, this.TravelledPath[i].Humidity);
+                    result.LLA.Height = Math.Max(result.LLA.Height, this.TravelledPath[i].LLA.Height);
+                    result.NrSV = Math.Max(result.NrSV, this.TravelledPath[i].NrSV);
+                    result.DiffAge = Math.Max(result.DiffAge, this.TravelledPath[i].DiffAge);
+                    if (this.TravelledPath[i].TimeStamp > result.TimeStamp) result.TimeStamp = this.TravelledPath[i].TimeStamp;
                 }
             }
-            return localholder;
+            return result;
         }
 
         public PartCoverageSample GetScaleFactors(PartCoverageSample min, PartCoverageSample max)
         {
-            PartCoverageSample localholder;
-            localholder = this.TravelledPath[0];
+            PartCoverageSample result;
+            result = this.TravelledPath[0];
             if (min.Heading > 0)
             {
-                localholder.Heading= 512/(max.Heading - min.Heading);
+                result.Heading= 512/(max.Heading - min.Heading);
 
             }
 
             else
             {
-                localholder.Heading = 512 / (max.Heading + min.Heading *-1);
+                result.Heading = 512 / (max.Heading + min.Heading *-1);
             }
             if (min.Speed > 0)
             {
-                localholder.Speed = 512 / (max.Speed - min.Speed);
+                result.Speed = 512 / (max.Speed - min.Speed);
 
             }
 
             else
             {
-                localholder.Speed = 512 / (max.Speed + min.Speed * -1);
+                result.Speed = 512 / (max.Speed + min.Speed * -1);
             }
 
             if (min.LLA.Height > 0)
             {
-                localholder.LLA.Height = 512 / (max.LLA.Height - min.LLA.Height);
+                result.LLA.Height = 512 / (max.LLA.Height - min.LLA.Height);
 
             }
 
             else
             {
-                localholder.LLA.Height = 512 / (max.LLA.Height + min.LLA.Height * -1);
+                result.LLA.Height = 512 / (max.LLA.Height + min.LLA.Height * -1);
             }
             if (min.NrSV > 0)
             {
-                localholder.NrSV = 10;
+                result.NrSV = 10;
 
             }
             else
             {
-                localholder.NrSV = 10;
+                result.NrSV = 10;
             }
            
 
             if (min.DiffAge > 0)
             {
-                localholder.DiffAge = 512 / (max.DiffAge - min.DiffAge);
+                result.DiffAge = 512 / (max.DiffAge - min.DiffAge);
 
             }
 
             else
             {
-                localholder.DiffAge = 512 / (max.DiffAge + min.DiffAge * -1);
+                result.DiffAge = 512 / (max.DiffAge + min.DiffAge * -1);
             }
             if (min.Temperature > 0)
             {
-                localholder.Temperature = 512 / (max.Temperature - min.Temperature);
+                result.Temperature = 512 / (max.Temperature - min.Temperature);
 
             }
 
             else
             {
-                localholder.Temperature = 512 / (max.Temperature + min.Temperature * -1);
+                result.Temperature = 512 / (max.Temperature + min.Temperature * -1);
             }
    
-            return localholder;
+            return result;
         }
 
         public PartCoverageSample GetAverages() 
         {
-            PartCoverageSample localholder;
-            localholder = this.TravelledPath[0];
+            PartCoverageSample result;
+            result = this.TravelledPath[0];
             int sum = 1;
             for (int i = 1; i < this.TravelledPath.Count; i++)
             {
                 if (Controller.FilterOnAutoSteer && this.TravelledPath[i].SteerMode == 1)
                 {
-                    localholder.Heading += this.TravelledPath[i].Heading;
+                    result.Heading += this.TravelledPath[i].Heading;
                     
-                    localholder.Speed += this.TravelledPath[i].Speed;
-                    localholder.Temperature += this.TravelledPath[i].Temperature;
-                    localholder.Humidity += this.TravelledPath[i].Humidity;
-                    localholder.LLA.Height += this.TravelledPath[i].LLA.Height;
-                    localholder.NrSV += this.TravelledPath[i].NrSV;
-                    localholder.DiffAge += this.TravelledPath[i].DiffAge;
+                    result.Speed += this.TravelledPath[i].Speed;
+                    result.Temperature += this.TravelledPath[i].Temperature;
+                    result.Humidity += this.TravelledPath[i].Humidity;
+                    result.LLA.Height += this.TravelledPath[i].LLA.Height;
+                    result.NrSV += this.TravelledPath[i].NrSV;
+                    result.DiffAge += this.TravelledPath[i].DiffAge;
                     
                     sum++;
                 }
                 else if (!Controller.FilterOnAutoSteer)
                 {
-                    localholder.Heading += this.TravelledPath[i].Heading;
-                    localholder.Speed += this.TravelledPath[i].Speed;
-                    localholder.Temperature += this.TravelledPath[i].Temperature;
-                    localholder.Humidity += this.TravelledPath[i].Humidity;
-                    localholder.LLA.Height += this.TravelledPath[i].LLA.Height;
-                    localholder.NrSV += this.TravelledPath[i].NrSV;
-                    localholder.DiffAge += this.TravelledPath[i].DiffAge;
+                    result.Heading += this.TravelledPath[i].Heading;
+                    result.Speed += this.TravelledPath[i].Speed;
+                    result.Temperature += this.TravelledPath[i].Temperature;
+                    result.Humidity += this.TravelledPath[i].Humidity;
+                    result.LLA.Height += this.TravelledPath[i].LLA.Height;
+                    result.NrSV += this.TravelledPath[i].NrSV;
+                    result.DiffAge += this.TravelledPath[i].DiffAge;
                     sum++;
                 }            }
-            localholder.Heading /= sum;
-            localholder.Speed /= sum;
-            localholder.Temperature /= sum;
-            localholder.Humidity /= sum;
-            localholder.LLA.Height /= sum;
-            localholder.NrSV /= sum;
-            localholder.DiffAge /= sum;
+            result.Heading /= sum;
+            result.Speed /= sum;
+            result.Temperature /= sum;
+            result.Humidity /= sum;
+            result.LLA.Height /= sum;
+            result.NrSV /= sum;
+            result.DiffAge /= sum;
             
-            return localholder;
+            return result;
         }
 
         public PartCoverageSample GetStDev()
         {
-            PartCoverageSample avg, lHolder;
+            PartCoverageSample avg, stDev;
             avg = this.GetAverages();
             double sumspeed = 0;
             double sumdiff = 0;
@@ -218,13 +218,13 @@ namespace Mivatix.FM.Classes
 
             }
             int N = Math.Max(1, n - 1); 
-            lHolder = new PartCoverageSample();
-            lHolder.Speed = (float)Math.Sqrt(sumspeed/N);
-            lHolder.DiffAge = (float)Math.Sqrt(sumdiff / N);
-            lHolder.LLA.Height = (float)Math.Sqrt(sumLLAheight / N);
-            lHolder.Humidity = (float)Math.Sqrt(sumhum / N);
-            lHolder.Temperature = (float)Math.Sqrt(sumtemp / N);
-            return lHolder;
+            stDev = new PartCoverageSample();
+            stDev.Speed = (float)Math.Sqrt(sumspeed/N);
+            stDev.DiffAge = (float)Math.Sqrt(sumdiff / N);
+            stDev.LLA.Height = (float)Math.Sqrt(sumLLAheight / N);
+            stDev.Humidity = (float)Math.Sqrt(sumhum / N);
+            stDev.Temperature = (float)Math.Sqrt(sumtemp / N);
+            return stDev;
 
         }
 	}

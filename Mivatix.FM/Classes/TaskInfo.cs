@@ -126,14 +126,14 @@ namespace Mivatix.FM.Classes
 
 			if (!string.IsNullOrEmpty(this.ImplementName))
 			{
-				System.Xml.XmlElement item2 = doc.CreateElement("Name");
-				item2.InnerText = this.ImplementName;
-				item.AppendChild(item2);
+				System.Xml.XmlElement nameItem = doc.CreateElement("Name");
+				nameItem.InnerText = this.ImplementName;
+				item.AppendChild(nameItem);
 			}
 
-			System.Xml.XmlElement item3 = doc.CreateElement("WorkWidth");
-			item3.InnerText = this.WorkWidth.ToString("F3", CultureInfo.InvariantCulture);
-			item.AppendChild(item3);
+			System.Xml.XmlElement workWidthItem = doc.CreateElement("WorkWidth");
+			workWidthItem.InnerText = this.WorkWidth.ToString("F3", CultureInfo.InvariantCulture);
+			item.AppendChild(workWidthItem);
 			root.AppendChild(item);
 
 			item = doc.CreateElement("PartFields");

@@ -267,7 +267,7 @@ namespace Mivatix.FM.Forms {
             ucKmlFieldInfo info = new ucKmlFieldInfo(this);
             showPanel(info);
             info.DisplayFieldInfo();
-            info.DislpayComboBoxWithAllDateAndTime();
+            info.DisplayComboBoxWithAllDateAndTime();
         }
 
         private void showTask(int fieldIndex, int taskIndex) {

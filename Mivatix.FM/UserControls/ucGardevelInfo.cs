@@ -170,7 +170,7 @@ namespace Mivatix.FM.UserControls
                         baseline = CrsDefs.DouglasPeuckerReduction(baseline, 1e-05);
                     }
 
-                    Line ol = new Line
+                    Line line = new Line
                     {
                         LineColor = (i % 2 == 0 ? Color.DodgerBlue : Color.DarkSlateBlue),
                         Points = new List<Cartesian>()
@@ -179,33 +179,33 @@ namespace Mivatix.FM.UserControls
                     foreach (Geodetic ep in baseline)
                     {
                         Cartesian xyz = crs.Convert(ep);
-                        ol.Points.Add(xyz);
+                        line.Points.Add(xyz);
                     }
 
                     BaselinesLLA.Add(baseline);
-                    BaselinesXYZ.Add(ol.Points.ToArray());
+                    BaselinesXYZ.Add(line.Points.ToArray());
 
                     double distance;
 
-                    if (ol.Points.Count == 2)
+                    if (line.Points.Count == 2)
                     {
-                        distance = CrsDefs.Distance2D(ol.Points[0], ol.Points[1]);
-                        double heading = CrsDefs.LineHeading(ol.Points[0], ol.Points[1]);
-                        ol.Label = string.Format("{0:F3}°\r\n{1:F2}m", (180.0 / Math.PI) * heading, distance);
+                        distance = CrsDefs.Distance2D(line.Points[0], line.Points[1]);
+                        double heading = CrsDefs.LineHeading(line.Points[0], line.Points[1]);
+                        line.Label = string.Format("{0:F3}°\r\n{1:F2}m", (180.0 / Math.PI) * heading, distance);
                     }
                     else
                     {
-                        distance = CrsDefs.LineLength(ol.Points.ToArray());
-                        ol.Label = string.Format("{0:F2}m", distance);
+                        distance = CrsDefs.LineLength(line.Points.ToArray());
+                        line.Label = string.Format("{0:F2}m", distance);
                     }
 
-                    ol.HideLabel = distance < Controller.MySettings.Measurement.MinimumDistanceLineLabel;
-                    mapDrawing.ReferenceLines.Add(ol);
+                    line.HideLabel = distance < Controller.MySettings.Measurement.MinimumDistanceLineLabel;
+                    mapDrawing.ReferenceLines.Add(line);
                 }
             }
             else
             {
-                Line ol = new Line
+                Line line = new Line
                 {
                     Label = string.Format("{0:F2}ha", Area / 10000f),
                     HideLabel = false,
@@ -221,10 +221,10 @@ namespace Mivatix.FM.UserControls
                 foreach (Geodetic ep in lla)
                 {
                     Cartesian xyz = crs.Convert(ep);
-                    ol.Points.Add(xyz);
+                    line.Points.Add(xyz);
                 }
 
-                mapDrawing.ReferenceLines.Add(ol);
+                mapDrawing.ReferenceLines.Add(line);
             }
 
             displaySessionData();
@@ -267,7 +267,7 @@ namespace Mivatix.FM.UserControls
             {
                 for (int i = taskData.PartFields.Count - 1; i >= 0; i--)
                 {
-                    bool found = taskData.PartFields[i].Properties.Exists(x => x.Name == "ProductId" && x.Value == productId.ToString());
+                    bool found = taskData.PartFields[i].Properties.Exists(x => x.Name == "ProductId" && x.Value == productId);
                     if (found)
                     {
                         partfieldIndex = i;
@@ -562,16 +562,16 @@ namespace Mivatix.FM.UserControls
             if (partfieldIndex < 0)
                 return;
 
-            RadProductNotes pv = jobData.AppliedData.ActiveSession.ActiveCoverage.ProductNotes;
+            RadProductNotes notes = jobData.AppliedData.ActiveSession.ActiveCoverage.ProductNotes;
 
             PartFieldInfo p = taskData.PartFields[partfieldIndex];
             PartFieldProperty pfp = p.Properties.Find(p2 => p2.Name.Equals("ProductId"));
 
             if (!string.IsNullOrEmpty(pfp.Name))
             {
-                if (pfp.Value.Equals(pv.ProductId.ToString()))
+                if (pfp.Value.Equals(notes.ProductId.ToString()))
                 {
-                    p.Comment = pv.Notes;
+                    p.Comment = notes.Notes;
                     taskData.PartFields[partfieldIndex] = p;
                 }
             }
@@ -617,12 +617,12 @@ namespace Mivatix.FM.UserControls
 
         private void cmbSessions_SelectedIndexChanged(object sender, EventArgs e)
         {
-            RadSession ss = (RadSession)cmbSessions.SelectedValue;
+            RadSession session = (RadSession)cmbSessions.SelectedValue;
 
-            if (ss != null)
+            if (session != null)
             {
-                DateTime start = ss.Header.StartTime.ConvertRawTimestamp(jobData.AppliedData.Reference.ReferenceTime);
-                DateTime stop = ss.Summary.StopTime.ConvertRawTimestamp(jobData.AppliedData.Reference.ReferenceTime);
+                DateTime start = session.Header.StartTime.ConvertRawTimestamp(jobData.AppliedData.Reference.ReferenceTime);
+                DateTime stop = session.Summary.StopTime.ConvertRawTimestamp(jobData.AppliedData.Reference.ReferenceTime);
                 TimeSpan duration = stop.Subtract(start);
 
                 lblTotalSessions.Text = string.Format("(Total = {0})", jobData.AppliedData.Sessions.Count);

@@ -27,7 +27,7 @@ namespace Mivatix.FM.UserControls
             //--- Set usercontrol parent ---
             mainForm = parent;
             
-            //--- Set up arays with the translated language strings ---
+            //--- Set the translated language strings ---
             gpbField.Text = Controller.GetResourceString("gpbField");
             lblFieldFileName.Text = Controller.GetResourceString("lblFieldFileName");
             lblFieldName.Text = Controller.GetResourceString("lblFieldName");
@@ -160,7 +160,7 @@ namespace Mivatix.FM.UserControls
             txtName.Text = Controller.SelectedField.Name;
             txtCreator.Text = Controller.SelectedField.Creator;
             lblCreated.Text = String.Format(@"{0} - {1}", Controller.SelectedField.Created.ToLongDateString(), Controller.SelectedField.Created.ToLongTimeString());
-            lblArea.Text = (Controller.SelectedField.Area == 0) ? @"-" : String.Format(@"{0:F2} ha", Math.Abs(Controller.SelectedField.Area) * 0.0001f);
+            lblArea.Text = (Controller.SelectedField.Area == 0) ? @"-" : String.Format(@"{0:F2} ha", Math.Abs(Controller.SelectedField.Area) * Controller.M_SQR_TO_HA);
             btnDisplayHeightMap.Enabled = Controller.SelectedField.HasHeightMap;
             
             //--- Request the address through eventhandling method ---
@@ -170,7 +170,7 @@ namespace Mivatix.FM.UserControls
             gl.GetGeoLocation(Controller.SelectedField.ReferencePoint.ToDegrees()[0], Controller.SelectedField.ReferencePoint.ToDegrees()[1]);
         }
 
-        public void DislpayComboBoxWithAllDateAndTime()
+        public void DisplayComboBoxWithAllDateAndTime()
         {
             if (Controller.SelectedField.hasCoverageInfo)
             {

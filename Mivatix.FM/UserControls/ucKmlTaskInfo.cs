@@ -373,20 +373,20 @@ namespace Mivatix.FM.UserControls {
          TimeSpan totalDuration = ti.TotalDuration;
          double totalArea = ti.TotalArea;
 
-         String applInstanceText = String.Format("{0}hr {1}min {2}sec",
+         String text = String.Format("{0}hr {1}min {2}sec",
                 (int)totalDuration.TotalHours,
-                (int)totalDuration.Minutes,
-                (int)totalDuration.Seconds);
-         this.lblTotalDuration.Text = applInstanceText;
+                totalDuration.Minutes,
+                totalDuration.Seconds);
+         this.lblTotalDuration.Text = text;
 
          // Display total area of task
-         applInstanceText = String.Format("{0:F3} {1}",
+         text = String.Format("{0:F3} {1}",
                   totalArea, Controller.MySettings.Measurement.AreaUnit);
-         this.lblTotalArea.Text = applInstanceText;
+         this.lblTotalArea.Text = text;
 
-         // Display Workwitdth
-         applInstanceText = String.Format("{0:F3} m", workWidth);
-         this.lblWorkWidth.Text = applInstanceText;
+         // Display work width
+         text = String.Format("{0:F3} m", workWidth);
+         this.lblWorkWidth.Text = text;
 
       }
 
