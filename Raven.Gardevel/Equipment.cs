@@ -104,15 +104,15 @@ namespace Raven.Gardevel
         public string GetTractorOrCartName(string implementUuid, out TractorCartType type)
         {
             type = TractorCartType.None;
-            var i = this.GetImplement(implementUuid);
-            if (i.Id != null && !i.Id.Equals(Guid.Empty))
+            var implement = this.GetImplement(implementUuid);
+            if (implement.Id != null && !implement.Id.Equals(Guid.Empty))
             {
 
                 if (this.cartInventory != null)
                 {
                     foreach (var cart in this.cartInventory)
                     {
-                        if (cart.Id.Equals(i.TractorOrCartId))
+                        if (cart.Id.Equals(implement.TractorOrCartId))
                         {
                             type = cart.Type;
                             return cart.Name;
@@ -124,7 +124,7 @@ namespace Raven.Gardevel
                 {
                     foreach (var tractor in this.tractorInventory)
                     {
-                        if (tractor.Id.Equals(i.TractorOrCartId))
+                        if (tractor.Id.Equals(implement.TractorOrCartId))
                         {
                             type = tractor.Type;
                             return tractor.Name;
@@ -138,48 +138,48 @@ namespace Raven.Gardevel
 
         public float GetTotalAftOffset(string implementUuid)
         {
-            var f = 0f;
-            var i = this.GetImplement(implementUuid);
-            if (i.Id != null && !i.Id.Equals(Guid.Empty))
+            var offset = 0f;
+            var implement = this.GetImplement(implementUuid);
+            if (implement.Id != null && !implement.Id.Equals(Guid.Empty))
             {
                 if (this.tractorInventory != null)
                 {
                     foreach (var tractor in this.tractorInventory)
                     {
-                        if (tractor.Id.Equals(i.TractorOrCartId))
+                        if (tractor.Id.Equals(implement.TractorOrCartId))
                         {
-                            f += tractor.RearMountToRearAxleDistance;
+                            offset += tractor.RearMountToRearAxleDistance;
                         }
                     }
                 }
 
-                f += i.AftOffsetFromConnectionPoint;
+                offset += implement.AftOffsetFromConnectionPoint;
             }
 
-            return f;
+            return offset;
         }
 
         public float GetTotalRightOffset(string implementUuid)
         {
-            var f = 0f;
-            var i = this.GetImplement(implementUuid);
-            if (i.Id != null && !i.Id.Equals(Guid.Empty))
+            var offset = 0f;
+            var implement = this.GetImplement(implementUuid);
+            if (implement.Id != null && !implement.Id.Equals(Guid.Empty))
             {
                 if (this.tractorInventory != null)
                 {
                     foreach (var tractor in this.tractorInventory)
                     {
-                        if (tractor.Id.Equals(i.TractorOrCartId))
+                        if (tractor.Id.Equals(implement.TractorOrCartId))
                         {
-                            f += tractor.HitchToRearAxleRightOffset;
+                            offset += tractor.HitchToRearAxleRightOffset;
                         }
                     }
                 }
 
-                f += i.RightOffsetFromConnectionPoint;
+                offset += implement.RightOffsetFromConnectionPoint;
             }
 
-            return f;
+            return offset;
         }
     }
 }

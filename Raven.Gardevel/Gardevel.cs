@@ -170,7 +170,7 @@ namespace Raven.Gardevel
 				throw new ArgumentException("Job data file is missing");
 
 			FileInfo info = new FileInfo(filepath);
-			Console.WriteLine("File is {0}KB", info.Length / (long)1024);
+			Console.WriteLine("File is {0}KB", info.Length / 1024);
 
 			AppliedData = new RadJob();
 
@@ -291,8 +291,8 @@ namespace Raven.Gardevel
 								AppliedData.ActiveSession.ParseEquipmentSettings(bytes);
 								break;
 							case RecordType.RAD_EQUIPMENT_MAP:
-								RadEquipmentMap status = new RadEquipmentMap();
-								status.Parse(bytes);
+								RadEquipmentMap map = new RadEquipmentMap();
+								map.Parse(bytes);
 								break;
 							default:
 								Console.WriteLine("Unparsed EQUIPMENT record: {0}", record);
@@ -337,7 +337,7 @@ namespace Raven.Gardevel
 
 					if (IsOtherRecord(record))
 					{
-						Console.WriteLine("Record not parsed: {0}", (RecordType)type);
+						Console.WriteLine("Record not parsed: {0}", record);
 					}
 				}
 				else
@@ -506,7 +506,6 @@ namespace Raven.Gardevel
 				if (opZone.features.Count > 0)
 				{
 					List<RadGeodetic> radLLA = new List<RadGeodetic>();
-					int total = opZone.features[0].geometry.coordinates[0].Count;
 
 					for (int k = 0; k < opZone.features[0].geometry.coordinates[0].Count; k++)
 					{
@@ -553,41 +552,41 @@ namespace Raven.Gardevel
 
 		private List<RadGeodetic[]> GetBaselines(RadGeodetic[] zone)
 		{
-			int num = zone.Length;
+			int count = zone.Length;
 
-			if (num == 0) return new List<RadGeodetic[]>();
+			if (count == 0) return new List<RadGeodetic[]>();
 
-			RadECEFPointF[] radEFECEFPointF = new RadECEFPointF[num];
-			for (int i = 0; i < num; i++)
+			RadECEFPointF[] ecefPoints = new RadECEFPointF[count];
+			for (int i = 0; i < count; i++)
 			{
-				radEFECEFPointF[i] = GardevelHelper.ConvertLLAtoECEF(zone[i]);
+				ecefPoints[i] = GardevelHelper.ConvertLLAtoECEF(zone[i]);
 			}
 
-			float[] numArray = new float[num - 1];
-			bool[] flagArray = new bool[num];
-			flagArray[0] = true;
-			flagArray[num - 1] = true;
-			for (int j = 1; j < num; j++)
+			float[] distances = new float[count - 1];
+			bool[] endsBaseline = new bool[count];
+			endsBaseline[0] = true;
+			endsBaseline[count - 1] = true;
+			for (int j = 1; j < count; j++)
 			{
-				numArray[j - 1] = (float)GardevelHelper.Distance2D(radEFECEFPointF[j], radEFECEFPointF[j - 1]);
-				flagArray[j - 1] = numArray[j - 1] == 0f;
+				distances[j - 1] = GardevelHelper.Distance2D(ecefPoints[j], ecefPoints[j - 1]);
+				endsBaseline[j - 1] = distances[j - 1] == 0f;
 			}
 			
 			int k = 0;
-			List<RadGeodetic> radGeodetics = new List<RadGeodetic>();
-			List<RadGeodetic[]> arrayLists = new List<RadGeodetic[]>();
+			List<RadGeodetic> baseline = new List<RadGeodetic>();
+			List<RadGeodetic[]> baselines = new List<RadGeodetic[]>();
 			do
 			{
-				radGeodetics.Add(zone[k]);
-				if (radGeodetics.Count > 1 && flagArray[k])
+				baseline.Add(zone[k]);
+				if (baseline.Count > 1 && endsBaseline[k])
 				{
-					arrayLists.Add(radGeodetics.ToArray());
-					radGeodetics.Clear();
+					baselines.Add(baseline.ToArray());
+					baseline.Clear();
 				}
 				k++;
 			}
-			while (k < num);
-			return arrayLists;
+			while (k < count);
+			return baselines;
 		}
 	}
 }

@@ -55,27 +55,24 @@ namespace Raven.Gardevel
 
 		public static Geodetic ConvertECEFtoLLA(this Location ecef)
 		{
-            CoordinateType coordType = CoordinateType.ECEF;
 			if (ecefConverter == null)
-				ecefConverter = new CoordinateConverter(coordType);
+				ecefConverter = new CoordinateConverter(CoordinateType.ECEF);
 
 			return ecefConverter.Convert(new Cartesian(ecef.X, ecef.Y, ecef.Z));
 		}
 
 		public static Geodetic ConvertECEFtoLLA(this RadECEFPoint ecef)
 		{
-			CoordinateType coordType = CoordinateType.ECEF;
 			if (ecefConverter == null)
-				ecefConverter = new CoordinateConverter(coordType);
+				ecefConverter = new CoordinateConverter(CoordinateType.ECEF);
 
 			return ecefConverter.Convert(new Cartesian(ecef.X, ecef.Y, ecef.Z));
 		}
 
 		public static RadECEFPointF ConvertLLAtoECEF(RadGeodetic lla)
 		{
-            CoordinateType coordType = CoordinateType.ECEF;
 			if (ecefConverter == null)
-				ecefConverter = new CoordinateConverter(coordType);
+				ecefConverter = new CoordinateConverter(CoordinateType.ECEF);
 
 			Geodetic geod = new Geodetic();
 			geod.FromDegrees(lla.Latitude, lla.Longitude, lla.Altitude);
@@ -101,20 +98,19 @@ namespace Raven.Gardevel
 			Vector3 north = new Vector3();
 			Vector3 up = new Vector3();
 
-			eastnorthup(ref east, ref north, ref up, pos);
-			Vector3 temporaryCogVector = new Vector3(cogVector.X, cogVector.Y, cogVector.Z);
+			EastNorthUp(ref east, ref north, ref up, pos);
+			Vector3 cog = new Vector3(cogVector.X, cogVector.Y, cogVector.Z);
 
-			float dot = Vector3.Dot(temporaryCogVector, east);
-			float dot2 = Vector3.Dot(temporaryCogVector, north);
-			Vector2 vec2 = new Vector2(dot, dot2);
+			float dotEast = Vector3.Dot(cog, east);
+			float dotNorth = Vector3.Dot(cog, north);
+			Vector2 vec2 = new Vector2(dotEast, dotNorth);
 
-			var angle = (float)(Math.Atan2(vec2.X, vec2.Y) * 180.0 / Math.PI);
-			return angle;
+			return (float)(Math.Atan2(vec2.X, vec2.Y) * 180.0 / Math.PI);
 		}
 
-		private static void eastnorthup(ref Vector3 east, ref Vector3 north, ref Vector3 up, RadECEFPoint q)
+		private static void EastNorthUp(ref Vector3 east, ref Vector3 north, ref Vector3 up, RadECEFPoint q)
 		{
-			up = new Vector3((float)q.X, (float)q.Y, (float)(q.Z + q.Z * 0.006739496742276435));
+			up = new Vector3((float)q.X, (float)q.Y, (float)(q.Z + q.Z * Constants.SQEP));
 			up = Vector3.Normalize(up);
 
 			east = new Vector3(-up.Y, up.X, 0);
@@ -128,7 +124,7 @@ namespace Raven.Gardevel
 		{
 			float x = p1.X - p2.X;
 			float y = p1.Y - p2.Y;
-			return (float)Math.Sqrt((double)(x * x + y * y));
+			return (float)Math.Sqrt(x * x + y * y);
 		}
 	}
 }
