@@ -40,9 +40,9 @@ namespace Raven.Rad
         }
         public void ParseSessionHeader(byte[] recordData)
         {
-            RadSessionHeader session = new RadSessionHeader();
-            session.Parse(recordData);
-            if(!Sessions.Exists(x => x.Header.Id == session.Id))
+            RadSessionHeader header = new RadSessionHeader();
+            header.Parse(recordData);
+            if(!Sessions.Exists(x => x.Header.Id == header.Id))
             {
                 ++sessionIndex;
                 Sessions.Add(new RadSession());
