@@ -93,9 +93,9 @@ namespace Mivatix.Crs
 
         /// <summary>
         /// Constructor to initialize the converter with a specific coordinates 
-        /// system as traget.
+        /// system as target.
         /// </summary>
-        /// <param name="target">Coordintes system at converting output</param>
+        /// <param name="target">Coordinate system at converting output</param>
         public CoordinateConverter(CoordinateType target)
         {
             tCRS = target;
@@ -326,7 +326,7 @@ namespace Mivatix.Crs
         /// WGS84 Ellipsoid based on WGS84 ellipsoid constants
         /// Assumes a done to a planar ellipse and preserves radius when converting.
         /// </summary>
-        /// <param name="input">earth centered cartesian coordiate in meters</param>
+        /// <param name="input">earth centered cartesian coordinate in meters</param>
         /// <param name="h">geodetic height in meters</param>
         /// <param name="lambda">cartesian longitude </param>
         /// <param name="phi">cartesian latitude</param>
@@ -499,16 +499,16 @@ namespace Mivatix.Crs
             double f = Constants.DEG2RAD * GpsLat;
             double sf = Math.Sin(f);
             double x = Math.Sqrt(1 - Constants.WGS84_e2 * sf * sf);
-            double pctlat = (double)Constants.WGS84_a / x;
+            double pctlat = Constants.WGS84_a / x;
 
             double c2 = x * x * x;
-            double tempR = (double)Constants.WGS84_a_x_1_min_e2 / c2;
+            double tempR = Constants.WGS84_a_x_1_min_e2 / c2;
 
             //factor 1: meters / degree
-            GpsFLon = Constants.DEG2RAD * ((double)pctlat + deltaHeight) * Math.Cos(f);
+            GpsFLon = Constants.DEG2RAD * (pctlat + deltaHeight) * Math.Cos(f);
 
             //factor 2: meters / degree
-            GpsFLat = Constants.DEG2RAD * ((double)tempR + deltaHeight);
+            GpsFLat = Constants.DEG2RAD * (tempR + deltaHeight);
 
             InvGpsFLon = 1 / GpsFLon;
             InvGpsFLat = 1 / GpsFLat;
@@ -643,7 +643,7 @@ namespace Mivatix.Crs
         /// <summary>
         /// Conversion to Dutch RD (Rijksdriehoek) coordinates.
         /// </summary>
-        /// <param name="source">Location information in WGS-84 decimales degree</param>
+        /// <param name="source">Location information in WGS-84 decimal degrees</param>
         /// <returns>Cartesian point in RD metres</returns>
         private Cartesian ConvertToNL_RD(Geodetic source)
         {
@@ -701,8 +701,8 @@ namespace Mivatix.Crs
         {
             double dMEf = 0.076227022;		// central meridian [rad]
 
-            double dWplo = 0.869755754;		// Lambert 72 1. standard paralal [rad]
-            double dWphi = 0.89302681;		// 2. standard paralal [rad]
+            double dWplo = 0.869755754;		// Lambert 72 1. standard parallel [rad]
+            double dWphi = 0.89302681;		// 2. standard parallel [rad]
             double dE = 0.08199189;		// Hayford eccentricity
             double dE2 = 0.00672267;		// Hayford squared eccentricity
             double dPhi = 0.017453292519943295;		// DEG2RAD
@@ -762,8 +762,8 @@ namespace Mivatix.Crs
         {
             double dMEf = 0.076227022;		// central meridian [rad]
 
-            double dWplo = 0.869755754;	// Lambert 72 1. standard paralal [rad]
-            double dWphi = 0.89302681;	// 2. standard paralal [rad]
+            double dWplo = 0.869755754;	// Lambert 72 1. standard parallel [rad]
+            double dWphi = 0.89302681;	// 2. standard parallel [rad]
             double dE = 0.08199189;	// Hayford eccentricity
             double dE2 = 0.00672267;	// Hayford squared eccentricity
             double dPhi = 0.017453292519943295;	// DEG2RAD

@@ -75,7 +75,7 @@ namespace Mivatix.Crs {
                     System.Console.WriteLine(string.Format("Error in RemoveWhiskers(): {0}", e.Message));
                 }
                 try {
-                    current = ConnectTranslatedSegments(replacement, current, (float)System.Math.Abs(stepOffset), false);
+                    current = ConnectTranslatedSegments(replacement, current, System.Math.Abs(stepOffset), false);
                 }
                 catch (Exception e) {
                     System.Console.WriteLine(string.Format("Error in ConnectTranslatedSegments(): {0}", e.Message));
@@ -91,7 +91,7 @@ namespace Mivatix.Crs {
                     System.Console.WriteLine(string.Format("Error in RemoveWhiskers(): {0}", e.Message));
                 }
                 try {
-                    current = ConnectTranslatedSegments(replacement, current, (float)System.Math.Abs(remainder), false);
+                    current = ConnectTranslatedSegments(replacement, current, System.Math.Abs(remainder), false);
                 }
                 catch (Exception e) {
                     System.Console.WriteLine(string.Format("Error in ConnectTranslatedSegments(): {0}", e.Message));
@@ -114,13 +114,13 @@ namespace Mivatix.Crs {
 
             for (i = 0; i < repeat; i++) {
                 replacement = TranslateAllSegments(current, stepOffset);
-                current = ConnectTranslatedSegments(replacement, current, (float)System.Math.Abs(stepOffset), true);
+                current = ConnectTranslatedSegments(replacement, current, System.Math.Abs(stepOffset), true);
                 current = RemoveCusps(current, true);
 
             }
             if (remainder != 0) {
                 replacement = TranslateAllSegments(current, remainder);
-                current = ConnectTranslatedSegments(replacement, current, (float)System.Math.Abs(remainder), true);
+                current = ConnectTranslatedSegments(replacement, current, System.Math.Abs(remainder), true);
                 current = RemoveCusps(current, true);
             }
 
@@ -262,7 +262,7 @@ namespace Mivatix.Crs {
             double h2 = CrsDefs.LineHeading(center, p2);
 
             // Find turn direction
-            if ((double)System.Math.Round((h1 + arcAngle) % (2 * System.Math.PI), 6) == (double)System.Math.Round(h2, 6))
+            if (System.Math.Round((h1 + arcAngle) % (2 * System.Math.PI), 6) == System.Math.Round(h2, 6))
                 direction = 1;
 
             // Divide total arc-angle in a number of equal segments
