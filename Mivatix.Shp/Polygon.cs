@@ -24,7 +24,6 @@ namespace Mivatix.Shp
 
         public void Read(byte[] data)
         {
-            ShapeType t = (ShapeType)BitConverter.ToInt32(data, 0);
             Box = new double[4];
             Box[0] = BitConverter.ToDouble(data, 4);
             Box[1] = BitConverter.ToDouble(data, 12);
@@ -73,8 +72,8 @@ namespace Mivatix.Shp
             int offset = 44 + 4 * NumParts;//position of points data
             for (i = 0; i < NumPoints; i++)
             {
-                Array.Copy(BitConverter.GetBytes(Points[i].X), 0, buffer, (int)(offset + 2 * (8 * i)), 8);
-                Array.Copy(BitConverter.GetBytes(Points[i].Y), 0, buffer, (int)(offset + 2 * (8 * i) + 8), 8);
+                Array.Copy(BitConverter.GetBytes(Points[i].X), 0, buffer, offset + 2 * (8 * i), 8);
+                Array.Copy(BitConverter.GetBytes(Points[i].Y), 0, buffer, offset + 2 * (8 * i) + 8, 8);
             }
 
             return buffer;

@@ -13,7 +13,6 @@ namespace Mivatix.Shp
 
         public void Read(byte[] data)
         {
-            ShapeType t = (ShapeType)BitConverter.ToInt32(data, 0);
             Box = new double[4];
             Box[0] = BitConverter.ToDouble(data, 4);
             Box[1] = BitConverter.ToDouble(data, 12);
@@ -69,9 +68,9 @@ namespace Mivatix.Shp
             double zMin = 0, zMax = 0;
             for (i = 0; i < NumPoints; i++)
             {
-                Array.Copy(BitConverter.GetBytes(Points[i].X), 0, buffer, (int)(offset + 2 * (8 * i)), 8);
-                Array.Copy(BitConverter.GetBytes(Points[i].Y), 0, buffer, (int)(offset + 2 * (8 * i) + 8), 8);
-                Array.Copy(BitConverter.GetBytes(Points[i].Z), 0, buffer, (int)(zOffset + 16 + 8 * i), 8);
+                Array.Copy(BitConverter.GetBytes(Points[i].X), 0, buffer, offset + 2 * (8 * i), 8);
+                Array.Copy(BitConverter.GetBytes(Points[i].Y), 0, buffer, offset + 2 * (8 * i) + 8, 8);
+                Array.Copy(BitConverter.GetBytes(Points[i].Z), 0, buffer, zOffset + 16 + 8 * i, 8);
                 if (i == 0 || Points[i].Z < zMin) zMin = Points[i].Z;
                 if (i == 0 || Points[i].Z > zMax) zMax = Points[i].Z;
             }

@@ -648,7 +648,6 @@ namespace Mivatix.Shp
             else if (data.Length == 20)
                 // Point with Shape type
             {
-                ShapeType t = (ShapeType)BitConverter.ToInt32(data, 0);
                 X = BitConverter.ToDouble(data, 4);
                 Y = BitConverter.ToDouble(data, 12);
             }
@@ -692,7 +691,6 @@ namespace Mivatix.Shp
             else if (data.Length == 28)
                 // PointM with Shape type
             {
-                ShapeType t = (ShapeType)BitConverter.ToInt32(data, 0);
                 X = BitConverter.ToDouble(data, 4);
                 Y = BitConverter.ToDouble(data, 12);
                 M = BitConverter.ToDouble(data, 20);
@@ -747,7 +745,6 @@ namespace Mivatix.Shp
             else if (data.Length == 36)
                 // X, Y, Z and M with shape type
             {
-                ShapeType t = (ShapeType)BitConverter.ToInt32(data, 0);
                 X = BitConverter.ToDouble(data, 4);
                 Y = BitConverter.ToDouble(data, 12);
                 Z = BitConverter.ToDouble(data, 20);
@@ -778,7 +775,6 @@ namespace Mivatix.Shp
 
         public void Read(byte[] data)
         {
-            ShapeType t = (ShapeType)BitConverter.ToInt32(data, 0);
             this.Box = new double[4];
             this.Box[0] = BitConverter.ToDouble(data, 4);
             this.Box[1] = BitConverter.ToDouble(data, 12);
@@ -834,7 +830,6 @@ namespace Mivatix.Shp
 
         public void Read(byte[] data)
         {
-            ShapeType t = (ShapeType)BitConverter.ToInt32(data, 0);
             this.Box = new double[4];
             this.Box[0] = BitConverter.ToDouble(data, 4);
             this.Box[1] = BitConverter.ToDouble(data, 12);
