@@ -186,6 +186,7 @@ namespace Mivatix.FM.Classes
 			db.Fields[11] = new DbaseFile.FieldDescriptor("TaskStatus", "N", 1, 0);
 
 
+			if (this.PartFields != null)
 			foreach (Mivatix.FM.Classes.PartFieldInfo part in this.PartFields)
 			{           
 				if (part.TravelledPath == null) continue;

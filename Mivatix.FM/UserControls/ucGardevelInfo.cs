@@ -628,7 +628,7 @@ namespace Mivatix.FM.UserControls
                 lblTotalSessions.Text = string.Format("(Total = {0})", jobData.AppliedData.Sessions.Count);
                 lblSessionStart.Text = string.Format("{0} - {1}", start.ToLongDateString(), start.ToLongTimeString());
                 lblSessionStop.Text = string.Format("{0} - {1}", stop.ToLongDateString(), stop.ToLongTimeString());
-                lblSessionDuration.Text = string.Format("{0} hrs {1} min {2} sec", duration.Hours, duration.Minutes, duration.Seconds);
+                lblSessionDuration.Text = string.Format("{0} hrs {1} min {2} sec", duration.Days * 24 + duration.Hours, duration.Minutes, duration.Seconds);
 
                 jobData.AppliedData.ActiveSessionId = (ushort)cmbSessions.SelectedIndex;
                 cmbEquipment.DataSource = jobData.AppliedData.ActiveSession.Equipment;

@@ -340,6 +340,11 @@ namespace FieldManager.Tests
                         new object[] { b.NrSV, b.GpsMode, b.SteeringMode, b.OperationMode, b.RowNumber, b.Rating, b.Var1, b.Var2, b.Status });
                 }
             }
+
+            // a task without part fields still writes its shapefile and table
+            new TaskInfo() { ID = "t-3", Name = "Empty", Created = Planted }.Save(Data);
+            Assert.True(File.Exists(Path.Combine(Data, "TaskData", "2024", "t-3.shp")));
+            Assert.True(File.Exists(Path.Combine(Data, "TaskData", "2024", "t-3.dbf")));
         }
 
         [Fact]

@@ -47,6 +47,7 @@ namespace FieldManager.Tests
         public bool WithSessions = true;
         public bool WithManifest = true;
         public byte[] ExtraRecord;
+        public uint SessionStop = 3725;
 
         private readonly MemoryStream jdf = new MemoryStream();
 
@@ -212,7 +213,7 @@ namespace FieldManager.Tests
                 Record(RecordType.RAD_DATA_SECTION_DATA, w => { w.Write((ushort)0); w.Write((ushort)0); w.Write((ushort)0); w.Write((ushort)1); w.Write((ushort)1); w.Write(42u); });
             }
             Record(RecordType.RAD_COVERAGE_SUMMARY, w => { w.Write((ushort)0); w.Write(1.5f); w.Write(80f); w.Write(150f); w.Write(90f); w.Write(110f); w.Write(51.9); w.Write(4.9); w.Write(52.1); w.Write(5.1); });
-            Record(RecordType.RAD_SESSION_SUMMARY, w => { w.Write((ushort)0); w.Write(3725u); w.Write((ushort)0); w.Write((ushort)1); w.Write(true); w.Write(false); w.Write((ushort)2); w.Write(true); });
+            Record(RecordType.RAD_SESSION_SUMMARY, w => { w.Write((ushort)0); w.Write(SessionStop); w.Write((ushort)0); w.Write((ushort)1); w.Write(true); w.Write(false); w.Write((ushort)2); w.Write(true); });
         }
     }
 }

@@ -66,6 +66,11 @@ namespace FieldManager.Tests
             Assert.Equal(2, map.TaskLines.Count);
             Assert.Equal(12.333, map.legendAverage, 3);
             Assert.Equal(12f, map.TaskLines[0].workWidth);
+
+            // a session of more than a day keeps its whole days in the hours
+            main.Dispose();
+            main = ImportAndSelect(new JobArchive { SessionStop = 90125 }, "long");
+            Assert.Equal("25 hrs 2 min 5 sec", Text(main, "lblSessionDuration"));
         }
 
         [Fact]
