@@ -1629,6 +1629,7 @@ namespace Mivatix.FM
 
                 Color lineColor = Color.Red;
                 Cartesian prevWP = new Cartesian(pci.TravelledPath[0].XYZ.X, pci.TravelledPath[0].XYZ.Y, pci.TravelledPath[0].XYZ.Z);
+                previousSteerModeOn = false;
 
                 if (drawItem != CoverageDataTypes.None)
                 {

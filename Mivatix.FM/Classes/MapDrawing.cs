@@ -245,6 +245,8 @@ namespace Mivatix.FM.Classes
                     g.FillEllipse(br, points[i].X - size / 2, points[i].Y - size / 2, size, size);
                 }
             }
+            pen.Dispose();
+            br.Dispose();
         }
 
         // Draw POI labels
@@ -363,6 +365,8 @@ namespace Mivatix.FM.Classes
                     g.FillEllipse(br, points[i].X - size / 2, points[i].Y - size / 2, size, size);
                 }
             }
+            pen.Dispose();
+            br.Dispose();
         }
 
         // Draw line labels
@@ -603,7 +607,7 @@ namespace Mivatix.FM.Classes
 
             if (dx < 0)
                 MapZoom -= 0.1f;
-            else
+            else if (dx > 0)
                 MapZoom += 0.1f;
 
             if (MapZoom < ZOOM_MIN)

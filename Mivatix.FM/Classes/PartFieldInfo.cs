@@ -76,7 +76,7 @@ namespace Mivatix.FM.Classes
 			propElem.SetAttribute("Count", this.TravelledPath.Count.ToString());
 			for (int i = 0; i < this.Properties.Count; ++i)
 			{
-				if (this.Properties[i].Name.Equals("ProductId")) continue;
+				if (this.Properties[i].Name == "ProductId") continue;
 				if(string.IsNullOrEmpty(this.Properties[i].Name))continue;
 				propElem.AppendChild(this.Properties[i].ValueToXml(doc));               
 			}

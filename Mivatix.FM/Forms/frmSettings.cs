@@ -224,7 +224,7 @@ namespace Mivatix.FM.Forms {
                 string newFile = System.IO.Path.Combine(Application.StartupPath, Controller.ImagePath);
                 if (!System.IO.Directory.Exists(newFile)) System.IO.Directory.CreateDirectory(newFile);
                 newFile = System.IO.Path.Combine(newFile, fileDlg.SafeFileName);
-                System.IO.File.Copy(fileDlg.FileName, newFile, true);
+                if (fileDlg.FileName != newFile) System.IO.File.Copy(fileDlg.FileName, newFile, true);
                 this.lblLogo.Text = this.logo = fileDlg.SafeFileName;
             }
         }
@@ -239,6 +239,7 @@ namespace Mivatix.FM.Forms {
                 this.myAddress = fInput.InputValue2;
                 this.lblMyName.Text = this.myName;
             }
+            fInput.Dispose();
         }
         private void btnCustomerAddress_Click(object sender, EventArgs e) {
             frmInput fInput = new frmInput(Controller.GetResourceString("lblName") + ":", Controller.GetResourceString("lblAddress") + ":") {
@@ -251,6 +252,7 @@ namespace Mivatix.FM.Forms {
                 this.customerAddress = fInput.InputValue2;
                 this.lblCustomerName.Text = this.customerName;
             }
+            fInput.Dispose();
         }
         private void btnIntro_Click(object sender, EventArgs e) {
             frmInput fInput = new frmInput(null, this.lblIntro.Text + ":") {
@@ -260,6 +262,7 @@ namespace Mivatix.FM.Forms {
             if (result == DialogResult.OK) {
                 this.lblIntro.Text = this.intro = fInput.InputValue2;
             }
+            fInput.Dispose();
         }
         private void btnOutro_Click(object sender, EventArgs e) {
             frmInput fInput = new frmInput(null, this.lblFootnote.Text + ":") {
@@ -269,6 +272,7 @@ namespace Mivatix.FM.Forms {
             if (result == DialogResult.OK) {
                 this.lblFootnote.Text = this.outro = fInput.InputValue2;
             }
+            fInput.Dispose();
         }
         private void lblLogo_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             if (String.IsNullOrEmpty(this.logo)) return;
