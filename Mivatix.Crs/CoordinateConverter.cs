@@ -241,7 +241,7 @@ namespace Mivatix.Crs
             else
             {
                 /* Calculate new WGS-84 coordinates in old tangent plane frame */
-                Cartesian translation = Convert(position);
+                Cartesian translation = ConvertToLocal(position);
 
                 /* Set tangent plane parameters based on new GPS values */
                 initializedLTP = SetTangentPlaneVars(position);
@@ -476,7 +476,7 @@ namespace Mivatix.Crs
             output.Latitude = (Math.Atan((input.Z + stroke * b * Math.Pow(Math.Sin(a), 3)) /
                                         (p - ecc * A * Math.Pow(Math.Cos(a), 3))));
             // Calculate Longitude 
-            output.Longitude = Math.Atan(input.Y / input.X);
+            output.Longitude = Math.Atan2(input.Y, input.X);
             // Calculate Height
             double v = A / Math.Sqrt(1 - ecc * Math.Pow(Math.Sin(output.Latitude), 2));
             output.Height = p / Math.Cos(output.Latitude) - v;

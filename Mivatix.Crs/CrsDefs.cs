@@ -34,9 +34,10 @@ namespace Mivatix.Crs
 
             try
             {
-                deg = (int)Math.Floor(degrees);
-                min = (int)Math.Floor((degrees - deg) * 60);
-                sec = (float)(degrees * 3600 - deg * 3600 - min * 60);
+                double total = Math.Round(degrees * 3600, decimals);
+                deg = (int)Math.Floor(total / 3600);
+                min = (int)Math.Floor((total - deg * 3600) / 60);
+                sec = (float)(total - deg * 3600 - min * 60);
             }
             catch (Exception)
             {
@@ -306,7 +307,7 @@ namespace Mivatix.Crs
             double dot = (l1.X * l2.X) + (l1.Y * l2.Y);
             double mod = Math.Sqrt(((l1.X * l1.X) + (l1.Y * l1.Y)) * ((l2.X * l2.X) + (l2.Y * l2.Y)));
 
-            return mod != 0 ? Math.Acos(dot / mod) : 0;
+            return mod != 0 ? Math.Acos(Math.Min(1, Math.Abs(dot) / mod)) : 0;
         }
         /// <summary>
         /// Rotate a translation by roll and yaw angles and add it to an input position.
@@ -1058,6 +1059,11 @@ namespace Mivatix.Crs
             while (coords[0].Equals(coords[firstPoint]))
             {
                 --firstPoint;
+                if (firstPoint < 1)
+                {
+                    firstPoint = 1;
+                    break;
+                }
             }
             if (firstPoint < coords.Length - 1)
                 pointIndexsToKeep.Add(firstPoint);   // the last distinct point of a closed line

@@ -79,6 +79,7 @@ namespace Mivatix.Crs {
                 }
                 catch (Exception e) {
                     System.Console.WriteLine(string.Format("Error in ConnectTranslatedSegments(): {0}", e.Message));
+                    throw;
                 }
                 current = RemoveCusps(current, false);
             }
@@ -95,6 +96,7 @@ namespace Mivatix.Crs {
                 }
                 catch (Exception e) {
                     System.Console.WriteLine(string.Format("Error in ConnectTranslatedSegments(): {0}", e.Message));
+                    throw;
                 }
                 current = RemoveCusps(current, false);
             }
@@ -318,7 +320,7 @@ namespace Mivatix.Crs {
 
                         // Remove whisker
                         inputList.RemoveRange(0, 2);
-                        referenceList.RemoveRange(0, 2);
+                        referenceList.RemoveRange(0, 1);
 
                         accepted = false;
                         break;
@@ -352,7 +354,7 @@ namespace Mivatix.Crs {
 
                         // Remove whisker
                         inputList.RemoveRange(iterations - 1, 2);
-                        referenceList.RemoveRange(referenceIterations - 1, 2);
+                        referenceList.RemoveRange(referenceIterations, 1);
 
                         accepted = false;
                         break;

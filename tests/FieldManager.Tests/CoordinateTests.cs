@@ -107,6 +107,13 @@ namespace FieldManager.Tests
             Assert.Equal(0, plane.Convert(At(52.001, 5.001)).X, 6);
 
             Assert.False(plane.UpdateTangentPlane(new Geodetic()));
+
+            // a converter to another system reports the move in its tangent plane too
+            CoordinateConverter utm = new CoordinateConverter(CoordinateType.UTM);
+            utm.SetTangentPlane(reference);
+            utm.TangentPlaneUpdate += (s, e) => update = e;
+            Assert.True(utm.UpdateTangentPlane(At(52.001, 5.001)));
+            Assert.Equal(local.Y, update.translation.Y, 6);
         }
     }
 
