@@ -105,7 +105,7 @@ namespace Raven.Gardevel
         {
             type = TractorCartType.None;
             var implement = this.GetImplement(implementUuid);
-            if (implement.Id != null && !implement.Id.Equals(Guid.Empty))
+            if (implement.Id != null && !implement.Id.Equals(Guid.Empty.ToString()))
             {
 
                 if (this.cartInventory != null)
@@ -140,7 +140,7 @@ namespace Raven.Gardevel
         {
             var offset = 0f;
             var implement = this.GetImplement(implementUuid);
-            if (implement.Id != null && !implement.Id.Equals(Guid.Empty))
+            if (implement.Id != null && !implement.Id.Equals(Guid.Empty.ToString()))
             {
                 if (this.tractorInventory != null)
                 {
@@ -163,7 +163,7 @@ namespace Raven.Gardevel
         {
             var offset = 0f;
             var implement = this.GetImplement(implementUuid);
-            if (implement.Id != null && !implement.Id.Equals(Guid.Empty))
+            if (implement.Id != null && !implement.Id.Equals(Guid.Empty.ToString()))
             {
                 if (this.tractorInventory != null)
                 {

@@ -174,9 +174,9 @@ namespace Raven.Gardevel
 
 			AppliedData = new RadJob();
 
-			BinaryReader reader = new BinaryReader(File.OpenRead(filepath), Encoding.ASCII);
 			int recordCount = 0;
 
+			using (BinaryReader reader = new BinaryReader(File.OpenRead(filepath), Encoding.ASCII))
 			while (reader.PeekChar() != -1)
 			{
 				ushort size = reader.ReadUInt16();
@@ -349,8 +349,6 @@ namespace Raven.Gardevel
 			}
 
 			Console.WriteLine("File contains {0} records", recordCount);
-
-			reader.Close();
 		}
 
 		/// <summary>

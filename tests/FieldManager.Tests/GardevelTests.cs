@@ -115,7 +115,7 @@ namespace FieldManager.Tests
         }
 
         [Fact]
-        public void MissingDataFileIsAnArgumentException()
+        public void MissingOrBrokenDataFileFailsTheRead()
         {
             string folder = new JobArchive().WriteFolder(File("job"));
             System.IO.File.Delete(System.IO.Path.Combine(folder, "{" + JobArchive.RadFileId + "}.jdf"));
@@ -124,6 +124,12 @@ namespace FieldManager.Tests
             job.Deserialize(folder);
 
             Assert.Throws<ArgumentException>(() => job.ReadDataFile(folder));
+
+            // a record shorter than its own size and type fails the read and leaves the file free
+            folder = new JobArchive { ExtraRecord = new byte[] { 2, 0, 1, 0 } }.WriteFolder(File("broken"));
+            job.Deserialize(folder);
+            Assert.Throws<ArgumentOutOfRangeException>(() => job.ReadDataFile(folder));
+            System.IO.File.Open(System.IO.Path.Combine(folder, "{" + JobArchive.RadFileId + "}.jdf"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Fact]
@@ -201,6 +207,13 @@ namespace FieldManager.Tests
             Assert.Equal(3.5f, config.GetTotalAftOffset(JobArchive.ImplementId));
             Assert.Equal(0.35f, config.GetTotalRightOffset(JobArchive.ImplementId), 5);
             Assert.Equal(0f, config.GetTotalAftOffset("unknown"));
+
+            // an implement with the empty id has no tractor and no offsets
+            string empty = Guid.Empty.ToString();
+            config = Read(new JobArchive { AssignedImplementId = empty }).MachineConfig;
+            Assert.Equal("", config.GetTractorOrCartName(empty, out type));
+            Assert.Equal(0f, config.GetTotalAftOffset(empty));
+            Assert.Equal(0f, config.GetTotalRightOffset(empty));
         }
 
         [Fact]

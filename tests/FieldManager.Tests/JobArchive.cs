@@ -47,6 +47,7 @@ namespace FieldManager.Tests
         public bool WithSessions = true;
         public bool WithManifest = true;
         public byte[] ExtraRecord;
+        public string AssignedImplementId = ImplementId;
         public uint SessionStop = 3725;
 
         private readonly MemoryStream jdf = new MemoryStream();
@@ -63,7 +64,7 @@ namespace FieldManager.Tests
             if (WithManifest)
                 File.WriteAllText(System.IO.Path.Combine(folder, "manifest.json"), "{\"id\":\"" + Guid.NewGuid() + "\",\"platform\":\"CR7\",\"version\":\"4.1.0\",\"hw\":\"CR7-HW\"}");
             File.WriteAllText(System.IO.Path.Combine(folder, "machineConfig.json"),
-                "{\"assignedImplements\":[{\"id\":\"" + ImplementId + "\",\"tractorOrCartId\":\"" + TractorId + "\",\"width\":12,\"name\":\"Sprayer 12m\"," +
+                "{\"assignedImplements\":[{\"id\":\"" + AssignedImplementId + "\",\"tractorOrCartId\":\"" + TractorId + "\",\"width\":12,\"name\":\"Sprayer 12m\"," +
                 "\"sectionCount\":2,\"aftOffsetFromConnectionPoint\":1.5,\"rightOffsetFromConnectionPoint\":0.25}]," +
                 "\"tractorInventory\":[{\"id\":\"" + TractorId + "\",\"name\":\"Tractor A\",\"type\":2,\"rearMountToRearAxleDistance\":2.0,\"hitchToRearAxleRightOffset\":0.1}]," +
                 "\"cartInventory\":null}");
