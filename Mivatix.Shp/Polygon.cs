@@ -105,11 +105,13 @@ namespace Mivatix.Shp
                 Point[] A = new Point[4];
                 for (int i = 0; i < this.NumPoints - 1; i++)
                 {
+                    if (Array.IndexOf(this.Parts, i + 1) > 0) continue;   // no edge from one part to the next
                     A[0] = this.Points[i];
                     A[1] = this.Points[i + 1];
 
                     for (int j = i + 2; j < NumPoints - 1; j++)
                     {
+                        if (Array.IndexOf(this.Parts, j + 1) > 0) continue;
                         A[2] = this.Points[j];
                         A[3] = this.Points[j + 1];
 

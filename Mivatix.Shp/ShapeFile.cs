@@ -484,6 +484,7 @@ namespace Mivatix.Shp
 
             Record Rec = new Record();
             header = new byte[SIZE_RECORDHEADER];
+            using (br)
             while (byteCount < fInfo.Length)
             {
                 nBytes = br.Read(header, 0, SIZE_RECORDHEADER);
@@ -561,7 +562,6 @@ namespace Mivatix.Shp
                         break;
                 }
             }
-            br.Close();
         }
     }
 

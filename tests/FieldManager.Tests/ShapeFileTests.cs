@@ -165,6 +165,16 @@ namespace FieldManager.Tests
             Array.Copy(BitConverter.GetBytes(1000), 0, record, 40, 4);
 
             Assert.Throws<ArgumentException>(() => new Polygon().Read(record));
+
+            // in a file, the load fails and leaves the file free
+            ShapeFile shp = new ShapeFile();
+            shp.Polygons.Add(new Polygon(1, 2));
+            shp.SavePolygonFile(Path, "bad");
+            byte[] file = System.IO.File.ReadAllBytes(File("bad.shp"));
+            Array.Copy(BitConverter.GetBytes(1000), 0, file, 100 + 8 + 40, 4);
+            System.IO.File.WriteAllBytes(File("bad.shp"), file);
+            Assert.Throws<ArgumentException>(() => Reload("bad"));
+            System.IO.File.Open(File("bad.shp"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
     }
 
@@ -193,6 +203,11 @@ namespace FieldManager.Tests
         {
             Assert.False(Ring(0, 0, 0, 10, 10, 10, 10, 0, 0, 0).IsSelfintersecting);
             Assert.True(Ring(0, 0, 10, 10, 10, 0, 0, 10, 0, 0).IsSelfintersecting);
+            // an outer ring and a hole: no edge runs from one ring to the other
+            Polygon holed = Ring(0, 0, 0, 10, 10, 10, 10, 0, 0, 0, 6, 5, 5, 6, 4, 5, 5, 4, 6, 5);
+            holed.NumParts = 2;
+            holed.Parts = new[] { 0, 5 };
+            Assert.False(holed.IsSelfintersecting);
         }
     }
 
